@@ -19,22 +19,6 @@ public partial class coinInfo : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The coin collects itself on player contact. The collider is disabled first so the trigger
-	/// cannot fire twice for one pickup.
-	/// </summary>
-	public void OnTriggerEnter(Collider other)
-	{
-		if (other.gameObject.tag == "Player")
-		{
-			base.gameObject.GetComponent<SphereCollider>().enabled = false;
-			this.collectCoin();
-			this.gc.increaseScore(this.value, base.gameObject.transform, "score");
-			this.gc.collectCoin(this.value);
-			this.gc.pc.collectObject(base.gameObject.transform.position);
-		}
-	}
-
-	/// <summary>
 	/// Each frame this sets brightness and alpha from the distance ahead of the player strafe
 	/// object, floats the coin upward while inactive, and destroys it once it is fully transparent.
 	/// </summary>
@@ -47,12 +31,12 @@ public partial class coinInfo : MonoBehaviour
 			// value based on the strafe object counts.
 			brightness = 1f - (this.gc.pc.outerCoinPos.z - base.transform.position.z) / 30f;
 		}
-		float distance = base.transform.position.z - gameController.ggc.playerStrafeObject.position.z;
+		float distance = base.transform.position.z - gameController.ggc.char_obj.playerStrafeObject.position.z;
 		if (this.outerCoins > 0)
 		{
 			// Brightness falls by 1/30 per unit the coin lies behind the player. A coin 15 units
 			// behind gets 0.5.
-			brightness = 1f - (gameController.ggc.playerStrafeObject.position.z - base.transform.position.z) / 30f;
+			brightness = 1f - (gameController.ggc.char_obj.playerStrafeObject.position.z - base.transform.position.z) / 30f;
 		}
 		// Beyond the far draw range the coin is invisible. Inside it, brightness is clamped to
 		// 0..1.
@@ -68,10 +52,10 @@ public partial class coinInfo : MonoBehaviour
 			}
 			if (distance > this.gc.setDrawRange(52f))
 			{
-				// Fades between the 52 and 63 draw ranges. Because 62 is the outer cutoff, alpha
-				// only reaches about 10/11, not 0, before the coin is hidden.
+				// Fades in between the 63 and 52 draw ranges. Because 62 is the outer cutoff, a
+				// coin appears at about 1/11 alpha, not 0.
 				float fade = (distance - this.gc.setDrawRange(52f)) / (this.gc.setDrawRange(63f) - this.gc.setDrawRange(52f));
-				this.setColorAlpha(this.baseColor[0] * brightness, this.baseColor[1] * brightness, fade);
+				this.setColorAlpha(this.baseColor[0] * brightness, this.baseColor[1] * brightness, 1f - fade);
 			}
 			else
 			{
@@ -129,12 +113,9 @@ public partial class coinInfo : MonoBehaviour
 		}
 	}
 
-	public void collectCoin()
+	public void activateCoin()
 	{
-		this.anim.enabled = false;
-		this.orb.SetActive(false);
-		this.activateCoin();
-		this.emit.Emit(10);
+		this.active = true;
 	}
 
 	private void setColorAlpha(Color c_0, Color c_1, float alpha)
@@ -144,8 +125,6 @@ public partial class coinInfo : MonoBehaviour
 	}
 
 	public gameController gc;
-
-	public int value;
 
 	public float active_time;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Coins are pooled with their sections, so enabling or disabling one always restores the idle,
 /// collectable state.
 /// </summary>
-public class coinInfo : MonoBehaviour {
+public partial class coinInfo : MonoBehaviour {
 
 	public int value = 1;
 	public Animation coinAnim;
@@ -13,6 +13,10 @@ public class coinInfo : MonoBehaviour {
 	public void collectCoin() {
 		trigger.enabled = false;
 		coinAnim.CrossFade ("collect");
+		this.anim.enabled = false;
+		this.orb.SetActive(false);
+		this.activateCoin();
+		this.emit.Emit(10);
 	}
 
 	public void resetCoin() {

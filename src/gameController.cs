@@ -234,6 +234,15 @@ public class gameController : MonoBehaviour {
 	public void killCombo(){
 		combo = 0;
 	}
+
+	// The distance at which far objects fade and hide, from its base distance: without
+	// performance mode (the lighter graphics, at 2/3 resolution) they are drawn at 2/3 of it.
+	public float setDrawRange(float range){
+		if (om.performance_mode) {
+			return range;
+		}
+		return range * 0.6667f;
+	}
 	//Ingame useability
 	public void switchCamera(){
         cid += 1;

@@ -16,6 +16,8 @@ public class particleController : MonoBehaviour {
 
     public GameObject p_collect;
 
+    public Vector3 outerCoinPos;
+
     public GameObject explosionFX;
 
     public GameObject softExplosionFX;

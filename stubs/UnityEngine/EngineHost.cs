@@ -61,6 +61,7 @@ namespace UnityEngine
 			Random.generator = new System.Random(0);
 			prefsFile = playerPrefsFile;
 			PlayerPrefs.forget();
+			ServiceHost.reset();
 		}
 
 		public static void registerScene(string sceneName, Action build) { scenes[sceneName] = build; }
@@ -87,6 +88,11 @@ namespace UnityEngine
 		}
 
 		public static GameObject find(string name) { return objects.Find(g => g.objectName == name); }
+
+		/// <summary>The objects of every loaded scene, in the order they were made.</summary>
+		public static List<GameObject> all() { return new List<GameObject>(objects); }
+
+		public static List<Component> components(GameObject g) { return new List<Component>(g.components); }
 
 		public static void key(KeyCode key, bool down) { Input.set("key " + key, down); }
 
@@ -215,7 +221,7 @@ namespace UnityEngine
 			}
 		}
 
-		static void wake(MonoBehaviour m)
+		internal static void wake(MonoBehaviour m)
 		{
 			if (m.destroyed || !m.gameObject.activeInHierarchy) return;
 			if (!m.awoken)

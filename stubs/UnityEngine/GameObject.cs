@@ -44,7 +44,7 @@ namespace UnityEngine
 				return t;
 			}
 			components.Add(c);
-			if (EngineHost.loading == 0 && activeInHierarchy) EngineHost.awaken();
+			if (c is MonoBehaviour m && EngineHost.loading == 0 && activeInHierarchy) EngineHost.wake(m);
 			return c;
 		}
 

@@ -1,0 +1,98 @@
+using System;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// The start: builds the game's scenes, runs the player loop at 60 frames a second and reads the
+/// player's input from standard input, one line each (see README). Prints what the game logs.
+/// </summary>
+public static class program
+{
+	public static void Main(string[] args)
+	{
+		scene.start(args.Length > 0 ? args[0] : "playerprefs.txt");
+		EngineHost.step(1);
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			if (!run(line.Trim())) break;
+		}
+	}
+
+	/// <summary>One line of input; false on quit.</summary>
+	public static bool run(string line)
+	{
+		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return true;
+		switch (w[0])
+		{
+			case "quit":
+				return false;
+			case "wait":
+				EngineHost.wait(float.Parse(w[1], CultureInfo.InvariantCulture));
+				break;
+			case "show":
+				foreach (string t in EngineHost.screen()) Console.WriteLine("  | " + t);
+				break;
+			case "click":
+				click(w[1], w[2], w.Length > 3 ? string.Join(" ", w, 3, w.Length - 3) : null);
+				break;
+			case "key":
+				EngineHost.key((KeyCode)Enum.Parse(typeof(KeyCode), w[1]), w[2] == "down");
+				break;
+			case "button":
+				EngineHost.button(w[1], w[2] == "down");
+				break;
+			case "axis":
+				EngineHost.axis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture));
+				break;
+			case "touch":
+				touch(w[1]);
+				break;
+			default:
+				Console.WriteLine("unknown input: " + line);
+				break;
+		}
+		EngineHost.step(1);
+		return true;
+	}
+
+	/// <summary>What a button does: SendMessage on the object, the argument read as the receiver's parameter type.</summary>
+	public static void click(string objectName, string method, string arg)
+	{
+		GameObject g = EngineHost.find(objectName);
+		if (g == null) { Console.WriteLine("no object " + objectName); return; }
+		if (arg == null) { g.SendMessage(method); return; }
+		object value = arg;
+		foreach (Component c in EngineHost.components(g))
+		{
+			foreach (MethodInfo m in c.GetType().GetMethods())
+			{
+				if (m.Name != method || m.GetParameters().Length != 1) continue;
+				Type t = m.GetParameters()[0].ParameterType;
+				if (t == typeof(PointerEventData)) value = new PointerEventData(EventSystem.current) { pressPosition = vector(arg) };
+				else if (t != typeof(string)) value = Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
+			}
+		}
+		g.SendMessage(method, value);
+	}
+
+	static Vector2 vector(string xy)
+	{
+		string[] p = xy.Split(',');
+		return new Vector2(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
+	}
+
+	/// <summary>The robot touches the object: a trigger contact for pickups and zones, a collision otherwise.</summary>
+	public static void touch(string objectName)
+	{
+		GameObject g = EngineHost.find(objectName);
+		if (g == null) { Console.WriteLine("no object " + objectName); return; }
+		EngineHost.touch(EngineHost.find("char"), g, !solid.Contains(g.tag));
+	}
+
+	// The tags of solid things, which the robot collides with rather than passing through.
+	static readonly string[] solid = { "ground", "moving_platform", "enemy", "wall" };
+}

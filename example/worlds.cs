@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// The world scenes that gameController loads: the hangar scene holds the tutorial and the hangar
+/// (worlds 0 and 1), the forest and the haunted house each have their own; each has a levelContainer
+/// with a level object per level, its boss, and the tutorial.
+/// </summary>
+public static class worlds
+{
+	public static void register()
+	{
+		EngineHost.registerScene("cb_world_hangar", () => build(0, 1));
+		EngineHost.registerScene("cb_world_forest", () => build(2, 2));
+		EngineHost.registerScene("cb_world_haunted_house", () => build(3, 3));
+	}
+
+	static void build(int firstWorld, int lastWorld)
+	{
+		GameObject root = placeholders.blank("world " + firstWorld, null);
+		levelContainer lc = root.AddComponent<levelContainer>();
+		lc.worldContainers = new GameObject[lastWorld - firstWorld + 1];
+		for (int w = firstWorld; w <= lastWorld; w++)
+		{
+			lc.worldContainers[w - firstWorld] = placeholders.blank(scene.worldTitles[w] + " levels", root.transform);
+		}
+		int first = scene.firstLevel[firstWorld], count = scene.firstLevel[lastWorld + 1] - first;
+		lc.levelContainer_obj = new GameObject[count];
+		for (int i = 0; i < count; i++)
+		{
+			GameObject level = placeholders.blank("level " + (first + i), lc.worldContainers[firstWorld < 2 && first + i >= 4 ? 1 : 0].transform);
+			level.AddComponent<levelController>();
+			level.SetActive(false);
+			lc.levelContainer_obj[i] = level;
+		}
+		root.AddComponent<tutController>();
+		placeholders.fill();
+	}
+}

@@ -1,0 +1,27 @@
+// Stand-ins for the native plugin's Game Center types (no Game Center here): nothing initialises Game
+// Center, so IsInitialized stays false; a submitted achievement prints one line.
+using System.Globalization;
+using SA.Common.Models;
+using UnityEngine;
+
+public static class GameCenterManager
+{
+	public static bool IsInitialized { get { return false; } }
+
+	public static void SubmitAchievement(float percent, string achievementId, bool isCompleteNotification = true)
+	{
+		EngineHost.print("[achievements] Game Center: " + achievementId + " at " + percent.ToString(CultureInfo.InvariantCulture) + "%");
+	}
+}
+
+public class GK_AchievementProgressResult : Result
+{
+	internal GK_AchievementProgressResult() { }
+
+	public GK_AchievementTemplate Achievement { get; internal set; }
+}
+
+public class GK_AchievementTemplate
+{
+	internal GK_AchievementTemplate() { }
+}
