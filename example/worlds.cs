@@ -32,7 +32,8 @@ public static class worlds
 			level.SetActive(false);
 			lc.levelContainer_obj[i] = level;
 		}
-		root.AddComponent<tutController>();
+		if (firstWorld == 0) tutorial.build(lc);
+		bosses.build(lc, lastWorld);
 		placeholders.fill();
 	}
 }

@@ -200,6 +200,20 @@ public class Achievements : MonoBehaviour {
 		}
 	}
 
+	// The leaderboard of the world or mode being played (lb_tut, lb_hangar, ...); scores go to it.
+	public string leaderboard = string.Empty;
+
+	public void setLeaderBoard(string id){
+		leaderboard = id;
+	}
+
+	public void submitScore(int score){
+		if(GameCenterManager.IsInitialized) {
+			GameCenterManager.ReportScore(score, leaderboard);
+		}
+		Singleton<GooglePlayManager>.Instance.SubmitScore(leaderboard, score);
+	}
+
 	public void showAchievements(){
 
 		// When not connected this only starts a connection and does not open the UI. The player

@@ -46,6 +46,27 @@ public class NativeEvents : MonoBehaviour {
 		ui.SendMessage ("disableHitarea");
 	}
 
+	// Level progression: sent when a level starts, is completed with its score, or is failed.
+	public void startLevel(){
+		GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Level Started");
+	}
+
+	public void completeLevel(int score){
+		GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Level Completed", score);
+	}
+
+	public void failLevel(){
+		GameAnalyticsSDK.GameAnalytics.NewDesignEvent("Level Failed");
+	}
+
+	// Post-processing is switched off on the options' side (optionsManager.setPP) when performance
+	// mode is turned off.
+	public void togglePP(string state){
+		if (state == "false") {
+			ui.SendMessage ("setPP");
+		}
+	}
+
 	public void trackEvent(string tracking_event){
 		GameAnalyticsSDK.GameAnalytics.NewDesignEvent(tracking_event);
 	}

@@ -1,5 +1,5 @@
 // Stand-ins for the native plugin's Game Center types (no Game Center here): nothing initialises Game
-// Center, so IsInitialized stays false; a submitted achievement prints one line.
+// Center, so IsInitialized stays false; a submitted achievement or score prints one line.
 using System.Globalization;
 using SA.Common.Models;
 using UnityEngine;
@@ -7,6 +7,11 @@ using UnityEngine;
 public static class GameCenterManager
 {
 	public static bool IsInitialized { get { return false; } }
+
+	public static void ReportScore(long score, string leaderboardId)
+	{
+		EngineHost.print("[leaderboards] Game Center: " + score + " to \"" + leaderboardId + "\"");
+	}
 
 	public static void SubmitAchievement(float percent, string achievementId, bool isCompleteNotification = true)
 	{

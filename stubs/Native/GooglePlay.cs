@@ -1,4 +1,4 @@
-// Stand-ins for the native plugin's Google Play types (no Google Play here): sign-in and achievements
+// Stand-ins for the native plugin's Google Play types (no Google Play here): sign-in, achievements and leaderboards
 // print what was asked. Connect signs in at once. ActionAchievementsLoaded is never fired.
 using System;
 using SA.Common.Pattern;
@@ -33,6 +33,8 @@ public class GooglePlayManager : Singleton<GooglePlayManager>
 	public void ShowAchievementsUI() { EngineHost.print("[achievements] Google Play: show achievements"); }
 
 	public void UnlockAchievementById(string achievementId) { EngineHost.print("[achievements] Google Play: unlock \"" + achievementId + "\""); }
+
+	public void SubmitScore(string leaderboardId, long score) { EngineHost.print("[leaderboards] Google Play: " + score + " to \"" + leaderboardId + "\""); }
 }
 
 public class GooglePlayResult
