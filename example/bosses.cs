@@ -6,4 +6,9 @@ public static class bosses
 	public static void build(levelContainer lc, int world)
 	{
 	}
+
+	/// <summary>What a boss level (lvl_id 28, 53, 78) holds.</summary>
+	public static void level(GameObject level, int id)
+	{
+	}
 }

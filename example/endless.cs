@@ -8,6 +8,11 @@ public static class endless
 		EngineHost.registerScene("deathrun_endless_levels", build);
 	}
 
+	/// <summary>The endless mode's world cards on the endless menu (main scene).</summary>
+	public static void cards(navManager nm, levelLoader ll)
+	{
+	}
+
 	static void build()
 	{
 		GameObject root = placeholders.blank("endless", null);

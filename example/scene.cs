@@ -117,6 +117,7 @@ public static class scene
 			nm.uiScreens[i].SetActive(i == 0);
 		}
 		menus.build(nm, ll);
+		endless.cards(nm, ll);
 		workshop.build(pg);
 		missions.build(pg);
 		placeholders.fill();

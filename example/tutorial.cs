@@ -7,4 +7,9 @@ public static class tutorial
 	{
 		lc.tut = lc.gameObject.AddComponent<tutController>();
 	}
+
+	/// <summary>What a tutorial level (lvl_id 0-3) holds.</summary>
+	public static void level(GameObject level, int id)
+	{
+	}
 }

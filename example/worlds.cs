@@ -29,6 +29,10 @@ public static class worlds
 		{
 			GameObject level = placeholders.blank("level " + (first + i), lc.worldContainers[firstWorld < 2 && first + i >= 4 ? 1 : 0].transform);
 			level.AddComponent<levelController>();
+			int id = first + i;
+			if (id < 4) tutorial.level(level, id);
+			else if (id == 28 || id == 53 || id == 78) bosses.level(level, id);
+			else levels.content(level, id);
 			level.SetActive(false);
 			lc.levelContainer_obj[i] = level;
 		}
