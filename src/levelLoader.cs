@@ -178,10 +178,10 @@ public class levelLoader : MonoBehaviour
     // Endless Mode
     public void showEndless()
     {
-        // UI index 12 is the endless world-select screen. Every world card is refreshed when it
+        // UI index 5 is the endless world-select screen. Every world card is refreshed when it
         // opens.
         nm.currentMenu = "endless_world_select";
-        nm.current_ui = 12;
+        nm.current_ui = 5;
 
         // Update Worlds
         for(int a = 0; a < endlessWorldContainers.Length; a++)
