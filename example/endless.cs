@@ -45,8 +45,11 @@ public static class endless
 		}
 		// Where the robot runs at the start of an endless run, past the first sector trigger.
 		charController c = EngineHost.find("char").GetComponent<charController>();
-		if (c.startEndlessTarget == null) c.startEndlessTarget = scene.obj("endless start target", null).transform;
-		c.startEndlessTarget.position = new Vector3(0f, 0f, 50f);
+		if (c.startEndlessTarget == null)
+		{
+			c.startEndlessTarget = scene.obj("endless start target", null).transform;
+			c.startEndlessTarget.position = new Vector3(0f, 0f, 50f);
+		}
 	}
 
 	static void build()
