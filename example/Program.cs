@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
@@ -13,6 +14,8 @@ public static class program
 	public static void Main(string[] args)
 	{
 		scene.start(args.Length > 0 ? args[0] : "playerprefs.txt");
+		// The platform the game is built for: "pc" (the scene's) or "mobile".
+		if (args.Length > 1) EngineHost.find("ui").GetComponent<cbSystemManager>().current_platform = args[1];
 		EngineHost.step(1);
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -24,7 +27,7 @@ public static class program
 	/// <summary>One line of input; false on quit.</summary>
 	public static bool run(string line)
 	{
-		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string[] w = words(line);
 		if (w.Length == 0 || w[0].StartsWith("#")) return true;
 		switch (w[0])
 		{
@@ -51,12 +54,49 @@ public static class program
 			case "touch":
 				touch(w[1]);
 				break;
+			case "joystick":
+				EngineHost.joysticks(w.Length > 1 ? new[] { string.Join(" ", w, 1, w.Length - 1) } : new string[0]);
+				break;
+			case "grant":
+				ServiceHost.granted.Add((AN_Permission)Enum.Parse(typeof(AN_Permission), w[1]));
+				break;
+			case "rate":
+				ServiceHost.answerRatePopup((AndroidDialogResult)Enum.Parse(typeof(AndroidDialogResult), w[1]));
+				break;
+			case "app":
+				app(w[1], w.Length > 2 ? (object)bool.Parse(w[2]) : null);
+				break;
 			default:
 				Console.WriteLine("unknown input: " + line);
 				break;
 		}
 		EngineHost.step(1);
 		return true;
+	}
+
+	// The line's words; a name with spaces is written in quotes ("level 4").
+	static string[] words(string line)
+	{
+		var w = new List<string>();
+		string[] parts = line.Split('"');
+		for (int i = 0; i < parts.Length; i++)
+		{
+			if (i % 2 == 1) w.Add(parts[i]);
+			else w.AddRange(parts[i].Split(' ', StringSplitOptions.RemoveEmptyEntries));
+		}
+		return w.ToArray();
+	}
+
+	/// <summary>What the engine tells every script of the app (OnApplicationFocus false, OnApplicationDidBecomeActive ...).</summary>
+	public static void app(string message, object arg)
+	{
+		foreach (GameObject g in EngineHost.all())
+		{
+			if (EngineHost.components(g).Exists(c => c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
+			{
+				if (arg == null) g.SendMessage(message); else g.SendMessage(message, arg);
+			}
+		}
 	}
 
 	/// <summary>What a button does: SendMessage on the object, the argument read as the receiver's parameter type.</summary>

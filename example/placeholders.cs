@@ -63,14 +63,26 @@ public static class placeholders
 		}
 	}
 
-	static Array array(MonoBehaviour owner, string name, Type element)
+	/// <summary>Fills the named fields of an owner with placeholders under the given parent: the screen
+	/// or popup of the editor's scene that shows them, so that they show and hide with it.</summary>
+	public static void under(GameObject parent, MonoBehaviour owner, params string[] fields)
+	{
+		foreach (string name in fields)
+		{
+			FieldInfo f = owner.GetType().GetField(name);
+			Type t = f.FieldType;
+			f.SetValue(owner, t.IsArray ? array(owner, name, t.GetElementType(), parent.transform) : make(owner, name, t, parent.transform));
+		}
+	}
+
+	static Array array(MonoBehaviour owner, string name, Type element, Transform parent = null)
 	{
 		if (isGame(element)) return Array.CreateInstance(element, 0);
 		Array a = Array.CreateInstance(element, placeholderCount);
 		for (int i = 0; i < a.Length; i++)
 		{
 			if (element == typeof(string)) a.SetValue("", i);
-			else if (typeof(UnityEngine.Object).IsAssignableFrom(element)) a.SetValue(make(owner, name + "[" + i + "]", element), i);
+			else if (typeof(UnityEngine.Object).IsAssignableFrom(element)) a.SetValue(make(owner, name + "[" + i + "]", element, parent), i);
 		}
 		return a;
 	}
@@ -90,12 +102,13 @@ public static class placeholders
 		return make(owner, name, t);
 	}
 
-	static object make(MonoBehaviour owner, string name, Type t)
+	static object make(MonoBehaviour owner, string name, Type t, Transform parent = null)
 	{
-		if (t == typeof(GameObject)) return blank(owner.GetType().Name + "." + name, owner.transform);
+		parent = parent ?? owner.transform;
+		if (t == typeof(GameObject)) return blank(owner.GetType().Name + "." + name, parent);
 		if (typeof(Component).IsAssignableFrom(t))
 		{
-			GameObject g = blank(owner.GetType().Name + "." + name, owner.transform);
+			GameObject g = blank(owner.GetType().Name + "." + name, parent);
 			if (t == typeof(Transform) || t == typeof(RectTransform)) return g.transform;
 			Component c = EngineHost.components(g).Find(x => t.IsInstanceOfType(x));
 			return c ?? add(g, t);

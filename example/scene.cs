@@ -17,8 +17,11 @@ public static class scene
 	// The first level id of each world, and one past the last: 0-3 tutorial, 4-28 hangar, 29-53 forest, 54-78 haunted house.
 	public static readonly int[] firstLevel = { 0, 4, 29, 54, 79 };
 	public static readonly string[] robotNames = { "robot", "toy", "pig", "cannon", "machine" };
-	// The screens navManager shows by index.
-	static readonly string[] screens = { "home", "world select", "level select", "robot workshop", "game over", "endless select", "game over failed", "game ui", "options", "statistics", "missions", "pause" };
+	// The screens navManager shows by index (goToMenu, showGameOverUI, pauseManager). Pause shows the
+	// failed game-over screen (6); statistics and missions are popups (nm.stats_info, missions_info),
+	// and the game UI is nm.gameUI. 7, 11 and 12 are only ever current_ui (pause, endless select via
+	// levelLoader); no code shows 9 to 12.
+	static readonly string[] screens = { "home", "world select", "level select", "robot workshop", "game over", "endless select", "game over failed and pause", "screen 7", "options", "screen 9", "screen 10", "screen 11", "screen 12" };
 
 	/// <summary>Starts the game: a fresh engine on the given PlayerPrefs file, then the main scene.</summary>
 	public static void start(string prefsFile)
@@ -105,6 +108,11 @@ public static class scene
 		obj("input", null).AddComponent<controllerInput>();
 		obj("uipc", null).AddComponent<uiControllerPC>();
 		robot.build();
+		// The post-processing example's wheel, turned by the arrow keys; its material shows the motion.
+		ExampleWheelController wheel = placeholders.blank("wheel", null).AddComponent<ExampleWheelController>();
+		wheel.acceleration = 20f;
+		wheel.motionVectorRenderer = wheel.gameObject.AddComponent<Renderer>();
+		wheel.motionVectorRenderer.material = new Material(Shader.Find("Standard"));
 
 		lm.world_scenes = worldScenes;
 		gc.stars_collected = new int[3];
@@ -117,6 +125,7 @@ public static class scene
 			nm.uiScreens[i].SetActive(i == 0);
 		}
 		menus.build(nm, ll);
+		menus.layout(ui);
 		endless.cards(nm, ll);
 		workshop.build(pg);
 		missions.build(pg);

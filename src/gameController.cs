@@ -779,7 +779,7 @@ public class gameController : MonoBehaviour {
 					mh.SendMessage("submitAchievement", "cb_ach_energy");
 				}
 
-				if (pg.currentMission == 8 || pg.currentMission == 16 || pg.currentMission == 20 || pg.currentMission == 28 || pg.currentMission == 38 || pg.currentMission == 70) {
+				if (pg.currentMission == 8 || pg.currentMission == 16 || pg.currentMission == 20 || pg.currentMission == 28 || pg.currentMission == 38 || pg.currentMission == 76) {
 					if ((energy * 100) >= pg.max_status) {
 						StartCoroutine (pg.showMissionComplete (0.0f));
 					}

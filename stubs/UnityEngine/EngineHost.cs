@@ -129,9 +129,21 @@ namespace UnityEngine
 			foreach (GameObject g in objects)
 			{
 				Text t = g.GetComponent<Text>();
-				if (t != null && t.enabled && g.activeInHierarchy && !string.IsNullOrEmpty(t.text)) shown.Add(g.objectName + ": " + t.text);
+				if (t != null && t.enabled && g.activeInHierarchy && !string.IsNullOrEmpty(t.text) && !hiddenByClip(g.transform)) shown.Add(g.objectName + ": " + t.text);
 			}
 			return shown;
+		}
+
+		// A hide clip ("hide", "hidePause", "hidden" ...) leaves its object and children off screen
+		// until a show clip plays, though the object stays active.
+		static bool hiddenByClip(Transform t)
+		{
+			for (; t != null; t = t.parent)
+			{
+				Animator a = t.GetComponent<Animator>();
+				if (a != null && a.state.StartsWith("hid")) return true;
+			}
+			return false;
 		}
 
 		public static void wait(float seconds) { step((int)Math.Round(seconds * 60f)); }

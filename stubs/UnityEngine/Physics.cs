@@ -23,7 +23,12 @@ namespace UnityEngine
 			velocity = velocity + force;
 		}
 
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode) { angularVelocity = angularVelocity + torque; }
+		public void AddRelativeTorque(Vector3 torque, ForceMode mode)
+		{
+			if (mode == ForceMode.Acceleration) torque = torque * Time.deltaTime;
+			angularVelocity = angularVelocity + torque;
+			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
+		}
 
 		public void MovePosition(Vector3 position) { transform.position = position; }
 	}
