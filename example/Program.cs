@@ -58,7 +58,8 @@ public static class program
 				EngineHost.joysticks(w.Length > 1 ? new[] { string.Join(" ", w, 1, w.Length - 1) } : new string[0]);
 				break;
 			case "grant":
-				ServiceHost.granted.Add((AN_Permission)Enum.Parse(typeof(AN_Permission), w[1]));
+				if (w[1] == "notifications") ServiceHost.notificationsAllowed = true;
+				else ServiceHost.granted.Add((AN_Permission)Enum.Parse(typeof(AN_Permission), w[1]));
 				break;
 			case "rate":
 				ServiceHost.answerRatePopup((AndroidDialogResult)Enum.Parse(typeof(AndroidDialogResult), w[1]));

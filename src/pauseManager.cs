@@ -26,7 +26,7 @@ public class pauseManager : MonoBehaviour
 			gc.getRandomTip ();
 			nm.showMenuScreen (7);
 			nm.coins_double_btns.SetActive (false);
-			nm.current_ui = 7;
+			nm.current_ui = 6;
 			go.go_title_failed.text = "GAME PAUSED!\n";
 			// Every UI screen is hidden first, so only screen 6, the pause screen, stays visible.
 			for (int i = 0; i < nm.uiScreens.Length; i++) {

@@ -920,8 +920,7 @@ public class progressController : MonoBehaviour
 				}
 				else
 				{
-					// The list shows 25 + 5 * (i + 1) coins. For example, index 10 shows 80.
-					text = "REWARD: " + (25 + 5 * (i + 1)) + " COINS!";
+					text = "REWARD: " + (25 + 5 * i) + " COINS!";
 				}
 				string status = "queue";
 				if (i < this.currentMission)
@@ -1001,7 +1000,7 @@ public class progressController : MonoBehaviour
 				}
 				else
 				{
-					text2 = "REWARD: " + (25 + 5 * (j + 1)) + " COINS!";
+					text2 = "REWARD: " + (25 + 5 * j) + " COINS!";
 				}
 				this.missionItems[j].updateStatus(this.mission_labels[j].ToUpper(), text2.ToUpper(), status);
 			}
