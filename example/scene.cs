@@ -19,9 +19,9 @@ public static class scene
 	public static readonly string[] robotNames = { "robot", "toy", "pig", "cannon", "machine" };
 	// The screens navManager shows by index (goToMenu, showGameOverUI, pauseManager). Pause shows the
 	// failed game-over screen (6); statistics and missions are popups (nm.stats_info, missions_info),
-	// and the game UI is nm.gameUI. 7, 11 and 12 are only current_ui for a moment (showEndlessMode,
-	// pauseGame) or from levelLoader.showEndless; no code shows 7 or 9 to 12.
-	static readonly string[] screens = { "home", "world select", "level select", "robot workshop", "game over", "endless select", "game over failed and pause", "screen 7", "options", "screen 9", "screen 10", "screen 11", "screen 12" };
+	// and the game UI is nm.gameUI. 7 and 11 are only current_ui for a moment (showEndlessMode,
+	// pauseGame); no code shows 7 or 9 to 11.
+	static readonly string[] screens = { "home", "world select", "level select", "robot workshop", "game over", "endless select", "game over failed and pause", "screen 7", "options", "screen 9", "screen 10", "screen 11" };
 
 	/// <summary>Starts the game: a fresh engine on the given PlayerPrefs file, then the main scene.</summary>
 	public static void start(string prefsFile)
