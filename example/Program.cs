@@ -67,6 +67,12 @@ public static class program
 			case "app":
 				app(w[1], w.Length > 2 ? (object)bool.Parse(w[2]) : null);
 				break;
+			case "leave":
+				leave(w[1]);
+				break;
+			case "laser":
+				laser(w[1]);
+				break;
 			default:
 				Console.WriteLine("unknown input: " + line);
 				break;
@@ -132,6 +138,29 @@ public static class program
 		GameObject g = EngineHost.find(objectName);
 		if (g == null) { Console.WriteLine("no object " + objectName); return; }
 		EngineHost.touch(EngineHost.find("char"), g, !solid.Contains(g.tag));
+	}
+
+	/// <summary>The robot leaves a trigger zone it touched (a tutorial help zone).</summary>
+	public static void leave(string objectName)
+	{
+		GameObject g = EngineHost.find(objectName);
+		if (g == null) { Console.WriteLine("no object " + objectName); return; }
+		EngineHost.leave(EngineHost.find("char"), g);
+	}
+
+	/// <summary>The robot's oldest shot in flight hits the object: the collision physics would report.</summary>
+	public static void laser(string objectName)
+	{
+		GameObject g = EngineHost.find(objectName);
+		if (g == null) { Console.WriteLine("no object " + objectName); return; }
+		laserController shot = null;
+		foreach (GameObject l in EngineHost.find("char").GetComponent<charController>().lasers)
+		{
+			laserController c = l.GetComponent<laserController>();
+			if (l.activeSelf && c.moveLaser && (shot == null || c.t > shot.t)) shot = c;
+		}
+		if (shot == null) { Console.WriteLine("no shot in flight"); return; }
+		EngineHost.touch(shot.gameObject, g, false);
 	}
 
 	// The tags of solid things, which the robot collides with rather than passing through.

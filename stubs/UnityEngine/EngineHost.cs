@@ -122,6 +122,15 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The robot leaving a trigger it touched: OnTriggerExit on each with the other's collider.</summary>
+		public static void leave(GameObject a, GameObject b)
+		{
+			Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
+			if (ca == null || cb == null || !a.activeInHierarchy || !b.activeInHierarchy) return;
+			message(a, "OnTriggerExit", cb);
+			message(b, "OnTriggerExit", ca);
+		}
+
 		/// <summary>The texts on screen: every enabled Text on an active object, as "object: text".</summary>
 		public static List<string> screen()
 		{

@@ -1,0 +1,116 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class tutorialTests
+{
+	// TEMP until robot.cs and workshop.cs bring them: the robot's running target, its score texts and a 40 s energy bar.
+	static void robotTEMP()
+	{
+		charController ch = EngineHost.find("char").GetComponent<charController>();
+		ch.startTarget = new GameObject("far").transform;
+		ch.startTarget.position = new Vector3(0f, 1.2f, 1000f);
+		ch.gc.floatingText = new[] { new GameObject("pop").AddComponent<moveText>() };
+		ch.gc.floatingText[0].textAnim = ch.gc.floatingText[0].gameObject.AddComponent<Animator>();
+		ch.gc.floatingText[0].score_label = ch.gc.floatingText[0].gameObject.AddComponent<UnityEngine.UI.Text>();
+		foreach (GameObject r in ch.gc.pg.robots) r.GetComponent<robotInfo>().rb_energy_factor = 0.0004f;
+		ch.gc.pg.selectRobot();
+	}
+
+	/// <summary>A fresh game whose saved progress has the world and level unlocked, on that level once the
+	/// camera has glided over it (or a boss level's 2 s intro has passed).</summary>
+	internal static levelLoader play(int world, int lid)
+	{
+		string prefs = Path.GetTempFileName();
+		File.WriteAllText(prefs, "int\trdr_world_locked_" + world + "\t1\nint\trdr_lvl_locked_" + lid + "\t1\n");
+		scene.start(prefs);
+		EngineHost.wait(1f);
+		robotTEMP();
+		program.run("click ui showWorldMode");
+		EngineHost.wait(1f);
+		program.run("click \"world " + world + "\" loadLevels");
+		EngineHost.wait(1f);
+		program.run("click \"level " + lid + "\" playLevel");
+		EngineHost.wait(3f);
+		return EngineHost.find("ll").GetComponent<levelLoader>();
+	}
+
+	[Fact]
+	public void finishingTheLastTutorialLevelUnlocksTheHangarAndThenEndlessMode()
+	{
+		levelLoader ll = play(0, 3);
+		Assert.True(ll.startBtnObject.activeSelf);
+		program.run("click ll startTutorial");
+		EngineHost.wait(0.5f);
+		program.run("touch tut_target_6");
+		program.run("touch tut_finish_6");
+		EngineHost.wait(8f);
+		Assert.Equal("game_over", ll.nm.currentMenu);
+		Assert.Equal(1, PlayerPrefs.GetInt("rdr_world_locked_1"));
+		Assert.False(ll.worldContainers[1].locked);
+		Assert.Equal(0, ll.gc.pg.game_modes);
+		// Closing the new world's popup looks for the next unlock: endless mode.
+		program.run("click ui hidePopup");
+		EngineHost.wait(1f);
+		Assert.Equal(1, ll.gc.pg.game_modes);
+		Assert.Empty(EngineHost.errors);
+	}
+
+	[Fact]
+	public void theFirstTutorialLevelRunsItsThreeStepsOneAfterTheOtherBeforeItsGameOver()
+	{
+		levelLoader ll = play(0, 0);
+		tutController tut = levelContainer.wlc.tut;
+		for (int step = 1; step <= 3; step++)
+		{
+			Assert.Equal(step, tut.currentStep);
+			Assert.True(ll.startBtnObject.activeSelf);
+			program.run("click ll startTutorial");
+			EngineHost.wait(0.5f);
+			program.run("touch tut_help_" + step);
+			Assert.True(ll.tutHelp.activeSelf);
+			program.run("leave tut_help_" + step);
+			EngineHost.wait(0.6f);
+			Assert.False(ll.tutHelp.activeSelf);
+			program.run("touch tut_target_" + step);
+			Assert.Equal(1, tut.targetsHit);
+			program.run("touch tut_finish_" + step);
+			EngineHost.wait(1f);
+			if (step == 3) break;
+			// Steps 1 and 2 end on the "next step" panel; the next step starts afresh behind a fade.
+			Assert.True(ll.stepContainers[6].activeSelf);
+			Assert.Equal("game", ll.nm.currentMenu);
+			program.run("click ll nextTutorial");
+			EngineHost.wait(1f);
+			Assert.True((step == 1 ? tut.step2_container : tut.step3_container).activeSelf);
+		}
+		EngineHost.wait(6f);
+		Assert.Equal("game_over", ll.nm.currentMenu);
+		Assert.True(PlayerPrefs.GetInt("rdr_lvl_score_0") > 0);
+		Assert.False(ll.levelInfoContainers[1].locked);
+		Assert.Empty(EngineHost.errors);
+	}
+
+	[Fact]
+	public void runningOutOfEnergyInATutorialLevelRestartsItsStepInsteadOfFailingIt()
+	{
+		levelLoader ll = play(0, 1);
+		charController ch = ll.gc.char_obj;
+		program.run("click ll startTutorial");
+		program.run("touch tut_target_4");
+		for (int s = 0; s < 120 && ch.energy > 0f; s++) EngineHost.wait(1f);
+		EngineHost.wait(2f);
+		Assert.Equal("game", ll.nm.currentMenu);
+		Assert.Equal(4, levelContainer.wlc.tut.currentStep);
+		Assert.True(ll.startBtnObject.activeSelf);
+		Assert.Equal(0, ll.gc.score);
+		Assert.True(ll.levelInfoContainers[2].locked);
+		program.run("click ll startTutorial");
+		EngineHost.wait(0.5f);
+		program.run("touch tut_finish_4");
+		EngineHost.wait(8f);
+		Assert.Equal("game_over", ll.nm.currentMenu);
+		Assert.False(ll.levelInfoContainers[2].locked);
+		Assert.Empty(EngineHost.errors);
+	}
+}
