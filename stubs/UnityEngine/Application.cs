@@ -79,6 +79,8 @@ namespace UnityEngine
 
 		internal static void raise() { Updated?.Invoke(); }
 
+		internal static void forgetSubscribers() { Updated = null; }
+
 		public static bool GetBool(string key, bool defaultValue) { return defaultValue; }
 
 		public static float GetFloat(string key, float defaultValue) { return defaultValue; }

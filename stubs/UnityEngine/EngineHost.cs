@@ -61,6 +61,7 @@ namespace UnityEngine
 			Random.generator = new System.Random(0);
 			prefsFile = playerPrefsFile;
 			PlayerPrefs.forget();
+			RemoteSettings.forgetSubscribers();
 			ServiceHost.reset();
 		}
 
