@@ -13,7 +13,11 @@ public static class program
 	public static void Main(string[] args)
 	{
 		scene.start(args.Length > 0 ? args[0] : "playerprefs.txt");
+		// The platform the game is built for ("pc" or "mobile"), as the build sets it on cbs before Start.
+		if (args.Length > 1) EngineHost.find("ui").GetComponent<cbSystemManager>().current_platform = args[1];
 		EngineHost.step(1);
+		// The remote settings arrive once the game has started (Ads listens from its Start), as the service would send them.
+		EngineHost.remoteSettingsUpdated();
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -62,7 +66,7 @@ public static class program
 	/// <summary>What a button does: SendMessage on the object, the argument read as the receiver's parameter type.</summary>
 	public static void click(string objectName, string method, string arg)
 	{
-		GameObject g = EngineHost.find(objectName);
+		GameObject g = find(objectName);
 		if (g == null) { Console.WriteLine("no object " + objectName); return; }
 		if (arg == null) { g.SendMessage(method); return; }
 		object value = arg;
@@ -79,6 +83,9 @@ public static class program
 		g.SendMessage(method, value);
 	}
 
+	// An object by name; "_" stands for a space in names typed on one line (level_4 is "level 4").
+	static GameObject find(string name) { return EngineHost.find(name) ?? EngineHost.find(name.Replace('_', ' ')); }
+
 	static Vector2 vector(string xy)
 	{
 		string[] p = xy.Split(',');
@@ -88,7 +95,7 @@ public static class program
 	/// <summary>The robot touches the object: a trigger contact for pickups and zones, a collision otherwise.</summary>
 	public static void touch(string objectName)
 	{
-		GameObject g = EngineHost.find(objectName);
+		GameObject g = find(objectName);
 		if (g == null) { Console.WriteLine("no object " + objectName); return; }
 		EngineHost.touch(EngineHost.find("char"), g, !solid.Contains(g.tag));
 	}
