@@ -185,19 +185,19 @@ public class giftManager : MonoBehaviour
                 }
 
                 //machine
-                else if (pg.robots[3].GetComponent<robotInfo>().pieces_found[1] == 0)
+                else if (pg.robots[4].GetComponent<robotInfo>().pieces_found[1] == 0)
                 {
                     pg.collectPartUI("machine", 1);
                 }
-                else if (pg.robots[3].GetComponent<robotInfo>().pieces_found[2] == 0)
+                else if (pg.robots[4].GetComponent<robotInfo>().pieces_found[2] == 0)
                 {
                     pg.collectPartUI("machine", 2);
                 }
-                else if (pg.robots[3].GetComponent<robotInfo>().pieces_found[3] == 0)
+                else if (pg.robots[4].GetComponent<robotInfo>().pieces_found[3] == 0)
                 {
                     pg.collectPartUI("machine", 3);
                 }
-                else if (pg.robots[3].GetComponent<robotInfo>().pieces_found[5] == 0)
+                else if (pg.robots[4].GetComponent<robotInfo>().pieces_found[5] == 0)
                 {
                     pg.collectPartUI("machine", 5);
                 }
