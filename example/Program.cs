@@ -17,6 +17,8 @@ public static class program
 		// The platform the game is built for: "pc" (the scene's) or "mobile".
 		if (args.Length > 1) EngineHost.find("ui").GetComponent<cbSystemManager>().current_platform = args[1];
 		EngineHost.step(1);
+		// The remote settings arrive once the game has started (Ads listens from its Start), as the service would send them.
+		EngineHost.remoteSettingsUpdated();
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
