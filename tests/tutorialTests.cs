@@ -4,7 +4,7 @@ using Xunit;
 
 public class tutorialTests
 {
-	// TEMP until robot.cs and workshop.cs bring them: the robot's running target, its score texts and a 40 s energy bar.
+	// TEMP until robot.cs brings them: the robot's running target and its score texts.
 	static void robotTEMP()
 	{
 		charController ch = EngineHost.find("char").GetComponent<charController>();
@@ -13,8 +13,6 @@ public class tutorialTests
 		ch.gc.floatingText = new[] { new GameObject("pop").AddComponent<moveText>() };
 		ch.gc.floatingText[0].textAnim = ch.gc.floatingText[0].gameObject.AddComponent<Animator>();
 		ch.gc.floatingText[0].score_label = ch.gc.floatingText[0].gameObject.AddComponent<UnityEngine.UI.Text>();
-		foreach (GameObject r in ch.gc.pg.robots) r.GetComponent<robotInfo>().rb_energy_factor = 0.0004f;
-		ch.gc.pg.selectRobot();
 	}
 
 	/// <summary>A fresh game whose saved progress has the world and level unlocked, on that level once the
