@@ -4,12 +4,16 @@ using Xunit;
 
 public class tutorialTests
 {
-	// TEMP until robot.cs brings them: the robot's running target and its score texts.
+	// TEMP until robot.cs brings them (a no-op once it does): the robot's running target and its score texts.
 	static void robotTEMP()
 	{
 		charController ch = EngineHost.find("char").GetComponent<charController>();
-		ch.startTarget = new GameObject("far").transform;
-		ch.startTarget.position = new Vector3(0f, 1.2f, 1000f);
+		if (ch.startTarget.position.z < 1f)
+		{
+			ch.startTarget = new GameObject("far").transform;
+			ch.startTarget.position = new Vector3(0f, 1.2f, 1000f);
+		}
+		if (ch.gc.floatingText.Length > 0) return;
 		ch.gc.floatingText = new[] { new GameObject("pop").AddComponent<moveText>() };
 		ch.gc.floatingText[0].textAnim = ch.gc.floatingText[0].gameObject.AddComponent<Animator>();
 		ch.gc.floatingText[0].score_label = ch.gc.floatingText[0].gameObject.AddComponent<UnityEngine.UI.Text>();
