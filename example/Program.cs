@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using UnityEngine;
@@ -24,7 +25,7 @@ public static class program
 	/// <summary>One line of input; false on quit.</summary>
 	public static bool run(string line)
 	{
-		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string[] w = words(line);
 		if (w.Length == 0 || w[0].StartsWith("#")) return true;
 		switch (w[0])
 		{
@@ -51,12 +52,28 @@ public static class program
 			case "touch":
 				touch(w[1]);
 				break;
+			case "hit":
+				hit(w[1]);
+				break;
 			default:
 				Console.WriteLine("unknown input: " + line);
 				break;
 		}
 		EngineHost.step(1);
 		return true;
+	}
+
+	// The line's words; a name with spaces is written in quotes ("level 4").
+	static string[] words(string line)
+	{
+		var w = new List<string>();
+		string[] parts = line.Split('"');
+		for (int i = 0; i < parts.Length; i++)
+		{
+			if (i % 2 == 1) w.Add(parts[i]);
+			else w.AddRange(parts[i].Split(' ', StringSplitOptions.RemoveEmptyEntries));
+		}
+		return w.ToArray();
 	}
 
 	/// <summary>What a button does: SendMessage on the object, the argument read as the receiver's parameter type.</summary>
@@ -85,14 +102,30 @@ public static class program
 		return new Vector2(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
 	}
 
-	/// <summary>The robot touches the object: a trigger contact for pickups and zones, a collision otherwise.</summary>
+	/// <summary>The robot touches the object: a collision for the solid things, a trigger contact otherwise.</summary>
 	public static void touch(string objectName)
 	{
-		GameObject g = EngineHost.find(objectName);
+		GameObject g = thing(objectName);
 		if (g == null) { Console.WriteLine("no object " + objectName); return; }
 		EngineHost.touch(EngineHost.find("char"), g, !solid.Contains(g.tag));
 	}
 
-	// The tags of solid things, which the robot collides with rather than passing through.
-	static readonly string[] solid = { "ground", "moving_platform", "enemy", "wall" };
+	/// <summary>The robot's last fired shot hits the object: a trigger contact for targets, a collision otherwise.</summary>
+	public static void hit(string objectName)
+	{
+		GameObject g = thing(objectName);
+		if (g == null) { Console.WriteLine("no object " + objectName); return; }
+		charController c = EngineHost.find("char").GetComponent<charController>();
+		EngineHost.touch(c.lasers[c.lid], g, g.tag == "target");
+	}
+
+	// The object of that name the robot can meet: one in play (every level has its "coin 1"), else any.
+	static GameObject thing(string name)
+	{
+		return EngineHost.all().Find(g => g.name == name && EngineHost.active(g)) ?? EngineHost.find(name);
+	}
+
+	// The tags charController.OnCollisionEnter handles: the solid things the robot collides with
+	// rather than passing through ("death" is handled as both; a touch of it is a collision).
+	static readonly string[] solid = { "enemy", "bat", "spin", "bullet", "crate", "vaas", "vat", "plank", "enemy_projectile", "ground", "moving_platform", "death" };
 }

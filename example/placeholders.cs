@@ -13,6 +13,8 @@ using UnityEngine;
 public static class placeholders
 {
 	public const int placeholderCount = 24;
+	// The arrays the game indexes past placeholderCount, by owner type and field, with their length.
+	public static readonly Dictionary<string, int> lengths = new Dictionary<string, int> { { "soundManager.audioLib", 41 } };
 	// The parts every blank object carries, so that GetComponent finds what the scripts ask of it.
 	static Type[] kit = { typeof(Animator), typeof(Animation), typeof(ParticleSystem), typeof(UnityEngine.UI.Image), typeof(TrailRenderer), typeof(MeshFilter), typeof(MeshCollider), typeof(BoxCollider), typeof(SphereCollider), typeof(Rigidbody), typeof(CanvasGroup) };
 
@@ -66,7 +68,7 @@ public static class placeholders
 	static Array array(MonoBehaviour owner, string name, Type element)
 	{
 		if (isGame(element)) return Array.CreateInstance(element, 0);
-		Array a = Array.CreateInstance(element, placeholderCount);
+		Array a = Array.CreateInstance(element, lengths.TryGetValue(owner.GetType().Name + "." + name, out int n) ? n : placeholderCount);
 		for (int i = 0; i < a.Length; i++)
 		{
 			if (element == typeof(string)) a.SetValue("", i);

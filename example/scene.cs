@@ -104,7 +104,6 @@ public static class scene
 		obj("shake", null).AddComponent<shakeManager>().cameraObject = camera.transform;
 		obj("input", null).AddComponent<controllerInput>();
 		obj("uipc", null).AddComponent<uiControllerPC>();
-		robot.build();
 
 		lm.world_scenes = worldScenes;
 		gc.stars_collected = new int[3];
@@ -119,6 +118,7 @@ public static class scene
 		menus.build(nm, ll);
 		endless.cards(nm, ll);
 		workshop.build(pg);
+		robot.build(pg);
 		missions.build(pg);
 		placeholders.fill();
 	}

@@ -14,6 +14,8 @@ public static class workshop
 			r.unlocked = i == 0;
 			r.unlock_mission = 15 * i;
 			r.unlock_price = "";
+			// A full bar lasts about 40 s of running; each energy upgrade saves 5% of it.
+			r.rb_energy_factor = 0.0004f;
 			r.pieces_found = new int[6];
 			r.rb_bullets = new GameObject[robot.lasers];
 			for (int b = 0; b < robot.lasers; b++)

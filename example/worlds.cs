@@ -3,21 +3,26 @@ using UnityEngine;
 /// <summary>
 /// The world scenes that gameController loads: the hangar scene holds the tutorial and the hangar
 /// (worlds 0 and 1), the forest and the haunted house each have their own; each has a levelContainer
-/// with a level object per level, its boss, and the tutorial.
+/// with a level object per level, its boss, and the tutorial, and the finish block that each level
+/// moves to its finish.
 /// </summary>
 public static class worlds
 {
 	public static void register()
 	{
-		EngineHost.registerScene("cb_world_hangar", () => build(0, 1));
-		EngineHost.registerScene("cb_world_forest", () => build(2, 2));
-		EngineHost.registerScene("cb_world_haunted_house", () => build(3, 3));
+		EngineHost.registerScene("cb_world_hangar", () => build("cb_world_hangar", 0, 1));
+		EngineHost.registerScene("cb_world_forest", () => build("cb_world_forest", 2, 2));
+		EngineHost.registerScene("cb_world_haunted_house", () => build("cb_world_haunted_house", 3, 3));
 	}
 
-	static void build(int firstWorld, int lastWorld)
+	static void build(string name, int firstWorld, int lastWorld)
 	{
-		GameObject root = placeholders.blank("world " + firstWorld, null);
+		GameObject root = placeholders.blank(name, null);
 		levelContainer lc = root.AddComponent<levelContainer>();
+		GameObject finish = scene.obj("finish", root.transform);
+		finish.tag = "Finish";
+		finish.AddComponent<BoxCollider>();
+		lc.finishBlock = finish.transform;
 		lc.worldContainers = new GameObject[lastWorld - firstWorld + 1];
 		for (int w = firstWorld; w <= lastWorld; w++)
 		{

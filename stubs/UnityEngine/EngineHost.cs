@@ -89,6 +89,9 @@ namespace UnityEngine
 
 		public static GameObject find(string name) { return objects.Find(g => g.objectName == name); }
 
+		/// <summary>Whether the object is active in the hierarchy (in play).</summary>
+		public static bool active(GameObject g) { return g.activeInHierarchy; }
+
 		/// <summary>The objects of every loaded scene, in the order they were made.</summary>
 		public static List<GameObject> all() { return new List<GameObject>(objects); }
 

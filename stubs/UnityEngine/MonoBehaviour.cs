@@ -60,9 +60,12 @@ namespace UnityEngine
 		public WaitForEndOfFrame() { }
 	}
 
-	/// <summary>Scenes are built at once here, so an operation has finished when it is returned.</summary>
+	/// <summary>Scenes are built at once here; the operation still reports its progress over ten frames,
+	/// as a loading screen shows it, and has finished from the tenth frame on.</summary>
 	public class AsyncOperation
 	{
-		public float progress { get { return 1f; } }
+		readonly int started = EngineHost.frameCount;
+
+		public float progress { get { return Mathf.Clamp((EngineHost.frameCount - started) / 10f, 0f, 1f); } }
 	}
 }
