@@ -116,6 +116,7 @@ public static class program
 		GameObject g = thing(objectName);
 		if (g == null) { Console.WriteLine("no object " + objectName); return; }
 		charController c = EngineHost.find("char").GetComponent<charController>();
+		if (!EngineHost.active(c.lasers[c.lid])) { Console.WriteLine("no shot in flight"); return; }
 		EngineHost.touch(c.lasers[c.lid], g, g.tag == "target");
 	}
 
