@@ -69,6 +69,9 @@ public static class program
 			case "app":
 				app(w[1], w.Length > 2 ? (object)bool.Parse(w[2]) : null);
 				break;
+			case "hit":
+				hit(w[1]);
+				break;
 			default:
 				Console.WriteLine("unknown input: " + line);
 				break;
@@ -128,14 +131,31 @@ public static class program
 		return new Vector2(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
 	}
 
-	/// <summary>The robot touches the object: a trigger contact for pickups and zones, a collision otherwise.</summary>
+	/// <summary>The robot touches the object: a collision for the solid things, a trigger contact otherwise.</summary>
 	public static void touch(string objectName)
 	{
-		GameObject g = EngineHost.find(objectName);
+		GameObject g = thing(objectName);
 		if (g == null) { Console.WriteLine("no object " + objectName); return; }
 		EngineHost.touch(EngineHost.find("char"), g, !solid.Contains(g.tag));
 	}
 
-	// The tags of solid things, which the robot collides with rather than passing through.
-	static readonly string[] solid = { "ground", "moving_platform", "enemy", "wall" };
+	/// <summary>The robot's last fired shot hits the object: a trigger contact for targets, a collision otherwise.</summary>
+	public static void hit(string objectName)
+	{
+		GameObject g = thing(objectName);
+		if (g == null) { Console.WriteLine("no object " + objectName); return; }
+		charController c = EngineHost.find("char").GetComponent<charController>();
+		if (!EngineHost.active(c.lasers[c.lid])) { Console.WriteLine("no shot in flight"); return; }
+		EngineHost.touch(c.lasers[c.lid], g, g.tag == "target");
+	}
+
+	// The object of that name the robot can meet: one in play (every level has its "coin 1"), else any.
+	static GameObject thing(string name)
+	{
+		return EngineHost.all().Find(g => g.name == name && EngineHost.active(g)) ?? EngineHost.find(name);
+	}
+
+	// The tags charController.OnCollisionEnter handles: the solid things the robot collides with
+	// rather than passing through ("death" is handled as both; a touch of it is a collision).
+	static readonly string[] solid = { "enemy", "bat", "spin", "bullet", "crate", "vaas", "vat", "plank", "enemy_projectile", "ground", "moving_platform", "death" };
 }

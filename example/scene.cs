@@ -107,7 +107,6 @@ public static class scene
 		obj("shake", null).AddComponent<shakeManager>().cameraObject = camera.transform;
 		obj("input", null).AddComponent<controllerInput>();
 		obj("uipc", null).AddComponent<uiControllerPC>();
-		robot.build();
 		// The post-processing example's wheel, turned by the arrow keys; its material shows the motion.
 		ExampleWheelController wheel = placeholders.blank("wheel", null).AddComponent<ExampleWheelController>();
 		wheel.acceleration = 20f;
@@ -128,6 +127,7 @@ public static class scene
 		menus.layout(ui);
 		endless.cards(nm, ll);
 		workshop.build(pg);
+		robot.build(pg);
 		missions.build(pg);
 		placeholders.fill();
 		// The sound clips the game plays, up to clip 40.
