@@ -72,8 +72,8 @@ public static class program
 			case "leave":
 				leave(w[1]);
 				break;
-			case "laser":
-				laser(w[1]);
+			case "hit":
+				hit(w[1]);
 				break;
 			default:
 				Console.WriteLine("unknown input: " + line);
@@ -134,10 +134,10 @@ public static class program
 		return new Vector2(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
 	}
 
-	/// <summary>The robot touches the object: a trigger contact for pickups and zones, a collision otherwise.</summary>
+	/// <summary>The robot touches the object: a collision for the solid things, a trigger contact otherwise.</summary>
 	public static void touch(string objectName)
 	{
-		GameObject g = EngineHost.find(objectName);
+		GameObject g = thing(objectName);
 		if (g == null) { Console.WriteLine("no object " + objectName); return; }
 		EngineHost.touch(EngineHost.find("char"), g, !solid.Contains(g.tag));
 	}
@@ -145,26 +145,28 @@ public static class program
 	/// <summary>The robot leaves a trigger zone it touched (a tutorial help zone).</summary>
 	public static void leave(string objectName)
 	{
-		GameObject g = EngineHost.find(objectName);
+		GameObject g = thing(objectName);
 		if (g == null) { Console.WriteLine("no object " + objectName); return; }
 		EngineHost.leave(EngineHost.find("char"), g);
 	}
 
-	/// <summary>The robot's oldest shot in flight hits the object: the collision physics would report.</summary>
-	public static void laser(string objectName)
+	/// <summary>The robot's last fired shot hits the object: a trigger contact for targets, a collision otherwise.</summary>
+	public static void hit(string objectName)
 	{
-		GameObject g = EngineHost.find(objectName);
+		GameObject g = thing(objectName);
 		if (g == null) { Console.WriteLine("no object " + objectName); return; }
-		laserController shot = null;
-		foreach (GameObject l in EngineHost.find("char").GetComponent<charController>().lasers)
-		{
-			laserController c = l.GetComponent<laserController>();
-			if (l.activeSelf && c.moveLaser && (shot == null || c.t > shot.t)) shot = c;
-		}
-		if (shot == null) { Console.WriteLine("no shot in flight"); return; }
-		EngineHost.touch(shot.gameObject, g, false);
+		charController c = EngineHost.find("char").GetComponent<charController>();
+		if (!EngineHost.active(c.lasers[c.lid])) { Console.WriteLine("no shot in flight"); return; }
+		EngineHost.touch(c.lasers[c.lid], g, g.tag == "target");
 	}
 
-	// The tags of solid things, which the robot collides with rather than passing through.
-	static readonly string[] solid = { "ground", "moving_platform", "enemy", "wall" };
+	// The object of that name the robot can meet: one in play (every level has its "coin 1"), else any.
+	static GameObject thing(string name)
+	{
+		return EngineHost.all().Find(g => g.name == name && EngineHost.active(g)) ?? EngineHost.find(name);
+	}
+
+	// The tags charController.OnCollisionEnter handles: the solid things the robot collides with
+	// rather than passing through ("death" is handled as both; a touch of it is a collision).
+	static readonly string[] solid = { "enemy", "bat", "spin", "bullet", "crate", "vaas", "vat", "plank", "enemy_projectile", "ground", "moving_platform", "death" };
 }

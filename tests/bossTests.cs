@@ -12,7 +12,7 @@ public class bossTests
 		{
 			foreach (bossTarget door in doors)
 			{
-				if (door.active && door.health > 0f) program.run("laser " + door.name);
+				if (door.active && door.health > 0f) program.run("hit " + door.name);
 			}
 			if (returner.enabled) program.run("touch " + returner.name);
 			foreach (GameObject drop in drops)

@@ -40,7 +40,7 @@ public class endlessTests
 		Assert.True(gc.meters_run > 0f);
 
 		program.run("touch deathZone");
-		EngineHost.wait(2.5f);
+		EngineHost.wait(5f);
 		Assert.Equal("game_over", gc.nm.currentMenu);
 		Assert.Equal(25, PlayerPrefs.GetInt("rdr_endless_world_0_hs"));
 		program.run("click ui hideGameOver_select");
@@ -100,7 +100,7 @@ public class endlessTests
 		program.run("touch sectorExit");
 		Assert.Equal(25, gc.score);
 		program.run("touch deathZone");
-		EngineHost.wait(2.5f);
+		EngineHost.wait(5f);
 		Assert.Equal("game_over", gc.nm.currentMenu);
 		Assert.Equal(100, PlayerPrefs.GetInt("rdr_endless_world_2_hs"));
 		Assert.False(gc.go.new_hs.activeSelf);

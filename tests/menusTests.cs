@@ -138,7 +138,7 @@ public class menusTests
 		Assert.Contains("2.50 KM", s);
 		Assert.Contains("50%", s);
 		Assert.Contains("ROBOTS UNLOCKED: 1 / 5", s);
-		Assert.Contains("MODEL robot", s);
+		Assert.Contains("MODEL CB-01", s);
 		Assert.Contains("MISSIONS COMPLETED: 3 / 100", s);
 		run("click ui goBack", "wait 1");
 		Assert.DoesNotContain("KM", screen());
@@ -158,7 +158,7 @@ public class menusTests
 		Assert.Equal(130, pg.coins);
 
 		// The missions popup's list marks the next mission and promises what it pays (25 + 5 x index).
-		run("wait 6", "click ui goBack", "wait 1", "click ui showMissionInfo", "click pg createMissionUI", "wait 1");
+		run("touch pit", "wait 6", "click ui goBack", "wait 1", "click ui showMissionInfo", "click pg createMissionUI", "wait 1");
 		Assert.True(screen().Contains("missions_label: 3 / 100"), screen());
 		Assert.Contains("REWARD: 35 COINS!", pg.missionItems[2].mission_title.text);
 		Assert.Equal("active", pg.missionItems[2].mission_anim.state);

@@ -4,21 +4,6 @@ using Xunit;
 
 public class tutorialTests
 {
-	// TEMP until robot.cs brings them (a no-op once it does): the robot's running target and its score texts.
-	static void robotTEMP()
-	{
-		charController ch = EngineHost.find("char").GetComponent<charController>();
-		if (ch.startTarget.position.z < 1f)
-		{
-			ch.startTarget = new GameObject("far").transform;
-			ch.startTarget.position = new Vector3(0f, 1.2f, 1000f);
-		}
-		if (ch.gc.floatingText.Length > 0) return;
-		ch.gc.floatingText = new[] { new GameObject("pop").AddComponent<moveText>() };
-		ch.gc.floatingText[0].textAnim = ch.gc.floatingText[0].gameObject.AddComponent<Animator>();
-		ch.gc.floatingText[0].score_label = ch.gc.floatingText[0].gameObject.AddComponent<UnityEngine.UI.Text>();
-	}
-
 	/// <summary>A fresh game whose saved progress has the world and level unlocked, on that level once the
 	/// camera has glided over it (or a boss level's 2 s intro has passed).</summary>
 	internal static levelLoader play(int world, int lid)
@@ -27,7 +12,6 @@ public class tutorialTests
 		File.WriteAllText(prefs, "int\trdr_world_locked_" + world + "\t1\nint\trdr_lvl_locked_" + lid + "\t1\n");
 		scene.start(prefs);
 		EngineHost.wait(1f);
-		robotTEMP();
 		program.run("click ui showWorldMode");
 		EngineHost.wait(1f);
 		program.run("click \"world " + world + "\" loadLevels");
