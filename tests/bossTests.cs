@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -25,15 +26,13 @@ public class bossTests
 		EngineHost.wait(2f);
 	}
 
-	static GameObject[] drops(GameObject[] energy, GameObject[] stars) { return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(energy, stars)); }
-
 	[Fact]
 	public void theHangarBossShotDownCompletesTheLevelWithTheStarsItDroppedAndShowsTheGameOverScreen()
 	{
 		levelLoader ll = tutorialTests.play(1, 28);
 		hangarBoss boss = ll.boss1;
 		Assert.True(boss.bossActive);
-		fight(ll, boss.targetDoors, boss.moveForward_obj_trigger, drops(boss.pickups, boss.Stars), 120f);
+		fight(ll, boss.targetDoors, boss.moveForward_obj_trigger, boss.pickups.Concat(boss.Stars).ToArray(), 120f);
 		Assert.True(boss.health <= 0f);
 		Assert.Equal("game_over", ll.nm.currentMenu);
 		Assert.Contains("[achievements] Google Play: unlock \"GP_ACHIEVEMENT_ID_HANGAR_BOSS\"", EngineHost.log);
