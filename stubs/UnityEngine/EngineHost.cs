@@ -184,10 +184,10 @@ namespace UnityEngine
 			{
 				fixedTime -= Time.fixedStep;
 				Time.inFixedUpdate = true;
-				foreach (MonoBehaviour m in running(true)) call(m, "FixedUpdate", null, false);
+				foreach (MonoBehaviour m in running(true)) if (m.onEnabled) call(m, "FixedUpdate", null, false);
 				Time.inFixedUpdate = false;
 			}
-			foreach (MonoBehaviour m in running(true)) call(m, "Update", null, false);
+			foreach (MonoBehaviour m in running(true)) if (m.onEnabled) call(m, "Update", null, false);
 			foreach (Invocation i in invokes.ToArray())
 			{
 				if (!i.owner) { invokes.Remove(i); continue; }
