@@ -7,8 +7,7 @@ public class endlessTests
 	// A fresh game on the home screen; with unlocked, endless mode is open as finishing the tutorial leaves it.
 	static gameController start(bool unlocked)
 	{
-		scene.start(Path.GetTempFileName());
-		EngineHost.step(2);
+		game.start();
 		if (unlocked) EngineHost.find("pg").SendMessage("showGameModeUnlock", 1);
 		return gameController.ggc;
 	}

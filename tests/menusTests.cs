@@ -6,20 +6,16 @@ using Xunit;
 
 public class menusTests
 {
-	static T get<T>(string name) where T : Component { return EngineHost.find(name).GetComponent<T>(); }
+	static T get<T>(string name) where T : Component { return game.get<T>(name); }
 
-	static string screen() { return string.Join("\n", EngineHost.screen()); }
+	static string screen() { return game.screen(); }
 
-	static void run(params string[] lines) { foreach (string l in lines) program.run(l); }
+	static void run(params string[] lines) { game.run(lines); }
 
 	// A start with the hangar unlocked and, if given, the saved progress string (rr_eco_mis_pg).
 	static string start(string progress = null, string platform = "pc")
 	{
-		string prefs = Path.GetTempFileName();
-		File.WriteAllText(prefs, "int\trdr_world_locked_1\t1\n" + (progress == null ? "" : "string\trr_eco_mis_pg\t" + progress + "\n"));
-		EngineHost.echo = false;
-		scene.start(prefs);
-		get<cbSystemManager>("ui").current_platform = platform;
+		string prefs = game.start(game.prefs("int\trdr_world_locked_1\t1", progress == null ? "" : "string\trr_eco_mis_pg\t" + progress), platform);
 		EngineHost.wait(1f);
 		return prefs;
 	}
@@ -27,7 +23,7 @@ public class menusTests
 	// Level 4 (the hangar's first) played from its card, until the robot runs.
 	static charController play()
 	{
-		run("click ui showWorldMode", "wait 1", "click \"world 1\" loadLevels", "wait 1", "click \"level 4\" playLevel");
+		game.play(1, 4, 0f);
 		charController c = get<charController>("char");
 		for (int i = 0; i < 600 && !c.gameActive; i++) EngineHost.step(1);
 		Assert.True(c.gameActive);
@@ -81,7 +77,7 @@ public class menusTests
 		om.slider.value = 1.5f;
 		run("click ui toggleMusic", "click ui toggleAudio", "click ui togglePerformance", "click ui setControlScheme drag", "click ui saveDragSensitivity", "wait 1");
 
-		scene.start(prefs);
+		game.start(prefs);
 		EngineHost.wait(1f);
 		om = get<optionsManager>("ui");
 		Assert.False(om.music_enabled);
@@ -211,6 +207,11 @@ public class menusTests
 	{
 		start();
 		charController c = play();
+		// The stick first: a key held raises the stick's dead zone until its release is seen.
+		run("axis Horizontal -1");
+		Assert.True(c.touchLeft);
+		run("axis Horizontal 0");
+		Assert.False(c.touchLeft);
 		float x = c.playerStrafeObject.localPosition.x;
 		run("key RightArrow down", "wait 0.1");
 		Assert.True(c.playerStrafeObject.localPosition.x > x);
@@ -219,10 +220,9 @@ public class menusTests
 		run("key UpArrow up", "key X down");
 		Assert.False(c.jetpack);
 		Assert.True(c.shooting);
-		run("key X up", "axis Horizontal -1");
+		run("key X up");
 		Assert.False(c.shooting);
-		Assert.True(c.touchLeft);
-		run("axis Horizontal 0", "click char startDrag 100,0", "click char moveDrag 160,0");
+		run("click char startDrag 100,0", "click char moveDrag 160,0");
 		Assert.True(c.touchRight);
 		run("click char endDrag");
 		Assert.False(c.touchRight);

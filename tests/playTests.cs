@@ -8,19 +8,10 @@ public class playTests
 	static gameController gc { get { return gameController.ggc; } }
 	static charController robot { get { return EngineHost.find("char").GetComponent<charController>(); } }
 
-	// From the home screen to a running world level: the world card, the level card, the fly-in.
 	static void play(int world, int level)
 	{
-		scene.start(Path.GetTempFileName());
-		EngineHost.step(2);
-		PlayerPrefs.SetInt("rdr_world_locked_" + world, 1);
-		PlayerPrefs.SetInt("rdr_lvl_locked_" + level, 1);
-		program.run("click ui showWorldMode");
-		EngineHost.wait(1f);
-		program.run("click \"world " + world + "\" loadLevels");
-		EngineHost.wait(1f);
-		program.run("click \"level " + level + "\" playLevel");
-		EngineHost.wait(4f);
+		game.start();
+		game.play(world, level, 4f);
 	}
 
 	// The object of that name in the level being played.

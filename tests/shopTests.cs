@@ -7,7 +7,7 @@ using Xunit;
 // The workshop, the shop, ads, the free gift and the energy recharge (jobs 8 to 12).
 public class shopTests
 {
-	static T get<T>(string name) { return EngineHost.find(name).GetComponent<T>(); }
+	static T get<T>(string name) { return game.get<T>(name); }
 	static progressController pg { get { return get<progressController>("pg"); } }
 	static navManager nm { get { return get<navManager>("ui"); } }
 	static cbSystemManager cbs { get { return get<cbSystemManager>("ui"); } }
@@ -15,35 +15,12 @@ public class shopTests
 	static rechargeManager rm { get { return get<rechargeManager>("rm"); } }
 	static robotInfo robot(int i) { return pg.robots[i].GetComponent<robotInfo>(); }
 
-	// A PlayerPrefs file holding the given lines ("type\tkey\tvalue"); by default a player who has finished the tutorial.
-	static string prefs(params string[] lines)
-	{
-		string file = Path.GetTempFileName();
-		File.WriteAllLines(file, lines.Length > 0 ? lines : new[] { "int\trdr_world_locked_1\t1" });
-		return file;
-	}
+	// A PlayerPrefs file holding the given lines; by default a player who has finished the tutorial.
+	static string prefs(params string[] lines) { return game.prefs(lines.Length > 0 ? lines : new[] { "int\trdr_world_locked_1\t1" }); }
 
-	// What the host does: the scene on the prefs, the platform set before Start, then the remote settings arriving.
-	static string start(string file = null, string platform = "pc")
-	{
-		file = file ?? Path.GetTempFileName();
-		scene.start(file);
-		cbs.current_platform = platform;
-		EngineHost.step(1);
-		EngineHost.remoteSettingsUpdated();
-		EngineHost.step(1);
-		return file;
-	}
+	static string start(string file = null, string platform = "pc") { return game.start(file, platform); }
 
-	static void play(int level)
-	{
-		foreach (string input in new[] { "click ui showWorldMode", "click \"world 1\" loadLevels", "click \"level " + level + "\" playLevel" })
-		{
-			program.run(input);
-			EngineHost.wait(1f);
-		}
-		EngineHost.wait(2f);
-	}
+	static void play(int level) { game.play(1, level, 3f); }
 
 	// The robot nearly out of energy (a full bar lasts some 40 s of running): it drains by itself in about 2 s.
 	static void tired() { get<charController>("char").energy = 0.05f; }

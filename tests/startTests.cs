@@ -7,15 +7,13 @@ public class startTests
 	[Fact]
 	public void theGameStartsOnTheHomeScreenWithTheCoinsSavedInTheLastRun()
 	{
-		string prefs = Path.GetTempFileName();
-		scene.start(prefs);
-		EngineHost.step(2);
+		string prefs = game.start();
 		progressController pg = EngineHost.find("pg").GetComponent<progressController>();
 		pg.coins = 1234;
 		pg.saveProgress();
 		EngineHost.step(1);
 
-		scene.start(prefs);
+		game.start(prefs);
 		EngineHost.wait(1f);
 		Assert.Equal("home", EngineHost.find("ui").GetComponent<navManager>().currentMenu);
 		Assert.Equal(1234.ToString("n0"), EngineHost.find("pg").GetComponent<progressController>().coins_label.text);

@@ -4,21 +4,11 @@ using Xunit;
 
 public class tutorialTests
 {
-	/// <summary>A fresh game whose saved progress has the world and level unlocked, on that level once the
-	/// camera has glided over it (or a boss level's 2 s intro has passed).</summary>
+	// A fresh game on that level once the camera has glided over it (or a boss level's 2 s intro has passed).
 	internal static levelLoader play(int world, int lid)
 	{
-		string prefs = Path.GetTempFileName();
-		File.WriteAllText(prefs, "int\trdr_world_locked_" + world + "\t1\nint\trdr_lvl_locked_" + lid + "\t1\n");
-		scene.start(prefs);
-		EngineHost.wait(1f);
-		program.run("click ui showWorldMode");
-		EngineHost.wait(1f);
-		program.run("click \"world " + world + "\" loadLevels");
-		EngineHost.wait(1f);
-		program.run("click \"level " + lid + "\" playLevel");
-		EngineHost.wait(3f);
-		return EngineHost.find("ll").GetComponent<levelLoader>();
+		game.start();
+		return game.play(world, lid, 3f);
 	}
 
 	[Fact]
