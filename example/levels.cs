@@ -72,6 +72,8 @@ public static class levels
 		c.cRot = new Transform[0];
 		c.orb = scene.obj(name + " orb", g.transform);
 		c.active_time = 1f;
+		// A coin in a level rests where it is placed; an inactive one rises (coinInfo.Update).
+		c.active = true;
 	}
 
 	static void crate(Transform parent, string name, float z)
