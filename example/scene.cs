@@ -130,8 +130,5 @@ public static class scene
 		robot.build(pg);
 		missions.build(pg);
 		placeholders.fill();
-		// The sound clips the game plays, up to clip 40.
-		soundManager sc = EngineHost.find("sc").GetComponent<soundManager>();
-		sc.audioLib = Array.ConvertAll(new int[41], i => sc.audioLib[i % sc.audioLib.Length]);
 	}
 }
