@@ -121,17 +121,7 @@ public static class levels
 		si.switches = new SpriteRenderer[3];
 		si.switchAnim = new Animator[3];
 		si.triggers = new Collider[3];
-		for (int i = 0; i < 3; i++)
-		{
-			GameObject s = thing("switch " + i, si.transform, "switch", -2f);
-			s.transform.localPosition = new Vector3(i - 1f, 2f, -2f);
-			switchCollider sc = s.AddComponent<switchCollider>();
-			sc.nmb = i;
-			sc.controller = si;
-			si.switches[i] = s.AddComponent<SpriteRenderer>();
-			si.switchAnim[i] = s.GetComponent<Animator>();
-			si.triggers[i] = s.GetComponent<Collider>();
-		}
+		foreach (switchCollider sc in switches(si.transform, "switch", si.switches, si.switchAnim, si.triggers)) sc.controller = si;
 		si.container = thing("door block", si.transform, "forbidden", 0f);
 		si.spikes = new[] { si.container.GetComponent<Animation>() };
 		si.smoke = new[] { si.GetComponent<ParticleSystem>(), si.container.GetComponent<ParticleSystem>() };
@@ -215,20 +205,32 @@ public static class levels
 		tnt.switches = new SpriteRenderer[3];
 		tnt.switchAnim = new Animator[3];
 		tnt.triggers = new Collider[3];
-		for (int i = 0; i < 3; i++)
+		foreach (switchCollider sc in switches(tnt.transform, "tnt switch", tnt.switches, tnt.switchAnim, tnt.triggers))
 		{
-			GameObject s = thing("tnt switch " + i, tnt.transform, "switch", -2f);
-			switchCollider sc = s.AddComponent<switchCollider>();
-			sc.nmb = i;
 			sc.type = "tnt";
 			sc.controller_tnt = tnt;
-			tnt.switches[i] = s.AddComponent<SpriteRenderer>();
-			tnt.switchAnim[i] = s.GetComponent<Animator>();
-			tnt.triggers[i] = s.GetComponent<Collider>();
 		}
 		tnt.container = thing("tnt blockade", tnt.transform, "forbidden", 0f);
 		tnt.tnt = new[] { scene.obj("tnt charge", tnt.container.transform) };
 		tnt.smoke = new[] { tnt.GetComponent<ParticleSystem>(), tnt.container.GetComponent<ParticleSystem>() };
+	}
+
+	// A switch controller's three switches (switchCollider nmb 0-2) side by side before it, with
+	// their sprites, animators and triggers in the controller's arrays.
+	static switchCollider[] switches(Transform controller, string name, SpriteRenderer[] sprites, Animator[] anims, Collider[] triggers)
+	{
+		var colliders = new switchCollider[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject s = thing(name + " " + i, controller, "switch", -2f);
+			s.transform.localPosition = new Vector3(i - 1f, 2f, -2f);
+			colliders[i] = s.AddComponent<switchCollider>();
+			colliders[i].nmb = i;
+			sprites[i] = s.AddComponent<SpriteRenderer>();
+			anims[i] = s.GetComponent<Animator>();
+			triggers[i] = s.GetComponent<Collider>();
+		}
+		return colliders;
 	}
 
 	// The haunted house's obstacle: a ghost.
