@@ -75,6 +75,7 @@ public class Recording : MonoBehaviour {
 	}
 
 	private void HandleActionPermissionsRequestCompleted(AN_GrantPermissionsResult res) {
+		PermissionsManager.ActionPermissionsRequestCompleted-= HandleActionPermissionsRequestCompleted;
 		UnityEngine.Debug.Log("HandleActionPermissionsRequestCompleted -- -Completed");
 
 		//iterating with all checked permissions
@@ -99,6 +100,10 @@ public class Recording : MonoBehaviour {
 		bool result = PermissionsManager.IsPermissionGranted(AN_Permission.WRITE_EXTERNAL_STORAGE);
 		if (result) {
 			permisisions_granted++;
+			askCamera();
+		} else {
+			PermissionsManager.ActionPermissionsRequestCompleted+= HandleActionPermissionsRequestCompleted;
+			Singleton<PermissionsManager>.Instance.RequestPermissions(new AN_Permission[] { AN_Permission.WRITE_EXTERNAL_STORAGE,AN_Permission.CAMERA,AN_Permission.RECORD_AUDIO });
 		}
 	}
 
@@ -107,6 +112,7 @@ public class Recording : MonoBehaviour {
 		if (result) {
 			askMic();
 		} else {
+			PermissionsManager.ActionPermissionsRequestCompleted+= HandleActionPermissionsRequestCompleted;
 			Singleton<PermissionsManager>.Instance.RequestPermissions(new AN_Permission[] { AN_Permission.CAMERA,AN_Permission.CAMERA });
 		}
 	}
@@ -116,6 +122,7 @@ public class Recording : MonoBehaviour {
 		if (result) {
 			ui.SendMessage("enableAndroidRecording");
 		} else {
+			PermissionsManager.ActionPermissionsRequestCompleted+= HandleActionPermissionsRequestCompleted;
 			Singleton<PermissionsManager>.Instance.RequestPermissions(new AN_Permission[] { AN_Permission.RECORD_AUDIO,AN_Permission.RECORD_AUDIO });
 		}
 
