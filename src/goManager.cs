@@ -89,6 +89,10 @@ public class goManager : MonoBehaviour
 
             gc.pg.times_died++;
 
+            // Submit to Game Services
+            gc.mh.SendMessage("failLevel");
+            gc.mh.SendMessage("setProgression", "Failed");
+
             gc.pg.coins_earned.text = "" + gc.gameCoins + "";
 
             // The double-coins offer only appears for 1 to 250 coins. With 0 coins or more than
@@ -306,12 +310,6 @@ public class goManager : MonoBehaviour
                 gc.mh.SendMessage("setProgression", "Completed");
                 gc.mh.SendMessage("setGameScore", score);
             }
-			else
-			{
-                // Submit to Game Services
-                gc.mh.SendMessage("failLevel");
-                gc.mh.SendMessage("setProgression", "Failed");
-			}
 
             if (checkNextWorld(nextLevel) == false)
             {

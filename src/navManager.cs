@@ -353,7 +353,6 @@ public class navManager : MonoBehaviour {
 		if (nmb == 3) {
 			header.GetComponent<Animator> ().Play ("switch", -1, 0f);
 			yield return new WaitForSeconds (0.2f);
-			// world_nmb is shown plus one here, while case 4 shows it without the offset.
 			header_title.text = (ll.worldContainers [currentWorld].world_nmb + 1) + ". " + ll.worldContainers [currentWorld].world_title;
 			sm.getProgress ();
 			header_subtitle.text = "SELECT A LEVEL.";
@@ -373,7 +372,7 @@ public class navManager : MonoBehaviour {
 		
 			header.SetActive (true);
 			header.GetComponent<Animator> ().Play ("show", -1, 0f);
-			header_title.text = ll.worldContainers [currentWorld].world_nmb + ". " + ll.worldContainers [currentWorld].world_title;
+			header_title.text = (ll.worldContainers [currentWorld].world_nmb + 1) + ". " + ll.worldContainers [currentWorld].world_title;
 			sm.getProgress ();
 			header_subtitle.text = "SELECT A LEVEL.";
 			world_stars_sub.text = ((float)ll.worldContainers [currentWorld].levels_completed / (float)ll.worldContainers [currentWorld].levels.Length) * 100f + "% COMPLETED";

@@ -46,6 +46,7 @@ public class pauseManager : MonoBehaviour
 				}
 			} else {
 				if (gc.pg.currentMission < gc.pg.mission_progress.Length) {
+					nm.missions_block.SetActive (true);
 					nm.missions_block.GetComponent<Animator> ().Play ("show", -1, 0f);
 				}
 			}

@@ -50,10 +50,10 @@ public class progressController : MonoBehaviour
 	{
 		if (this.missions_active && !this.mission_completed)
 		{
-			yield return new WaitForSeconds(delay);
-			// The flag is set right after the delay, before any reward is given, so
+			// The flag is set before the delay and any reward, so a second call cannot pay and
 			// showMissionStatus stops counting progress for this mission.
 			this.mission_completed = true;
+			yield return new WaitForSeconds(delay);
 			this.mission_complete_object.SetActive(true);
 			this.mission_complete_object.GetComponent<Animator>().Play("showPop");
 			this.pauseAnim.Play("moveDown_single", -1, 0f);
@@ -1442,6 +1442,7 @@ public class progressController : MonoBehaviour
 		if (!robot_info.unlocked)
 		{
 			this.rid = this.currentRobot;
+			robot_info = this.robots[this.rid].GetComponent<robotInfo>();
 		}
 		else
 		{

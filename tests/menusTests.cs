@@ -91,6 +91,21 @@ public class menusTests
 	}
 
 	[Fact]
+	public void recordingTurnsOnOnlyWithTheThreePermissionsGranted()
+	{
+		string prefs = start(null, "mobile");
+		run("grant WRITE_EXTERNAL_STORAGE", "grant CAMERA", "grant RECORD_AUDIO", "click ui showOptions", "wait 1", "click ui toggleRecording", "wait 1");
+		game.start(prefs, "mobile");
+		Assert.True(get<optionsManager>("ui").allow_recording);
+
+		start(null, "mobile");
+		run("grant WRITE_EXTERNAL_STORAGE", "click ui showOptions", "wait 1", "click ui toggleRecording", "wait 1");
+		Assert.False(get<optionsManager>("ui").allow_recording);
+		Assert.Contains("RECORDING COULD NOT BE ENABLED.", screen());
+		Assert.Empty(EngineHost.errors);
+	}
+
+	[Fact]
 	public void pauseSlowsTheRunToAStopAndResumeOrRestartGoOn()
 	{
 		start();
@@ -99,6 +114,7 @@ public class menusTests
 		run("click ui goBack", "wait 0.5");
 		Assert.True(pm.gamePaused);
 		Assert.Equal(0f, Time.timeScale);
+		Assert.True(get<navManager>("ui").missions_block.activeSelf);
 		Assert.Contains("GAME PAUSED!", screen());
 		run("click ui resumeGame", "wait 0.5");
 		Assert.False(pm.gamePaused);
@@ -144,10 +160,10 @@ public class menusTests
 	[Fact]
 	public void aMissionReachedInPlayPaysItsRewardAndTheListMovesOn()
 	{
-		// Mission index 1 (crates), 4 of 5 done.
+		// Mission index 1 (crates), 4 of 5 done; a sixth crate during the reward's delay pays nothing more.
 		string prefs = start("100_0_0_0_0_1_4_0_0_0_0_1_0_0", "mobile");
 		play();
-		run("wait 0.3", "click gc destroyCrate", "wait 1");
+		run("wait 0.3", "click gc destroyCrate", "click gc destroyCrate", "wait 1");
 		Assert.Contains("REWARD: +30 COINS!", screen());
 		progressController pg = get<progressController>("pg");
 		Assert.Equal(2, pg.currentMission);

@@ -166,6 +166,7 @@ public class playTests
 		Assert.Equal(1, gc.pg.times_died);
 		Assert.Equal(0, PlayerPrefs.GetInt("rdr_lvl_score_4"));
 		Assert.Equal(0, PlayerPrefs.GetInt("rdr_lvl_locked_5"));
+		Assert.Contains("[analytics] Level Failed", EngineHost.log);
 
 		program.run("click go restartGame");
 		EngineHost.wait(3f);
@@ -176,6 +177,7 @@ public class playTests
 		program.run("click ui hideGameOver_select");
 		EngineHost.wait(1f);
 		Assert.Equal("level_select", gc.nm.currentMenu);
+		Assert.Equal("2. HANGAR", gc.nm.header_title.text);
 		Assert.Empty(EngineHost.errors);
 	}
 }

@@ -198,6 +198,8 @@ public class shopTests
 		program.run("click pg selectRobot");
 		Assert.False(robot(1).unlocked);
 		Assert.Equal(0, pg.currentRobot);
+		Assert.Same(robot(0).rb_bullets[0], get<charController>("char").lasers[0]);
+		Assert.DoesNotContain("[analytics] Robots : Select : TOY-42", EngineHost.log);
 		foreach (int part in new[] { 0, 2, 3, 4 }) pg.collectPartUI("toy", part);
 		Assert.False(robot(1).unlocked);
 		program.run("touch robotPart");
