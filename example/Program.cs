@@ -111,6 +111,7 @@ public static class program
 	/// <summary>What a button does: SendMessage on the object, the argument read as the receiver's parameter type.</summary>
 	public static void click(string objectName, string method, string arg)
 	{
+		if (Array.IndexOf(storeAnswers, method) >= 0) { Console.WriteLine(method + ": a purchase goes through the store (Purchaser's BuyConsumable / BuyNonConsumable)"); return; }
 		GameObject g = EngineHost.find(objectName);
 		if (g == null) { Console.WriteLine("no object " + objectName); return; }
 		if (arg == null) { g.SendMessage(method); return; }
@@ -127,6 +128,9 @@ public static class program
 		}
 		g.SendMessage(method, value);
 	}
+
+	// What Purchaser.ProcessPurchase sends once the store says a product was paid for: no button calls them.
+	static readonly string[] storeAnswers = { "buyCoins", "robotBought", "removeAds", "enableCoinDoubler", "unlockAll" };
 
 	static Vector2 vector(string xy)
 	{

@@ -89,11 +89,14 @@ public class shopTests
 	{
 		start();
 		program.run("click mh BuyNonConsumable remove_ads");
+		Assert.True(EngineHost.log.LastIndexOf("[ios] hide preloader") > EngineHost.log.LastIndexOf("[ios] show preloader"));
 		program.run("click mh BuyConsumable tier3");
 		program.run("click mh RestorePurchases");
+		// A click cannot send what only the store's answer calls.
+		game.run("click pg buyCoins 10000", "click ui removeAds", "click ui enableCoinDoubler", "click pg robotBought 3", "click ui unlockAll");
 		EngineHost.wait(1f);
-		Assert.False(cbs.ads_removed);
-		Assert.Equal("", PlayerPrefs.GetString("cb_remove_ads"));
+		Assert.False(cbs.ads_removed || cbs.coins_doubled || cbs.unlock_all || robot(3).unlocked);
+		Assert.DoesNotContain("cb_", File.ReadAllText(EngineHost.prefsFile));
 		Assert.Equal(0, pg.coins);
 		Assert.Empty(EngineHost.errors);
 	}

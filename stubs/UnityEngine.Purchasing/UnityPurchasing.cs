@@ -1,8 +1,9 @@
 // Stand-in for Unity IAP, UnityEngine.Purchasing (no store here): initialising hands the listener a
 // store holding the products the game added, with their prices; a purchase answers unpaid
-// (OnPurchaseFailed) and a restore restores nothing. Only a test's own call, UnityPurchasing.testPurchase,
-// makes a purchase go through to ProcessPurchase.
+// (OnPurchaseFailed) on the next frame, as a store answers later, and a restore restores nothing. Only a
+// test's own call, UnityPurchasing.testPurchase, makes a purchase go through to ProcessPurchase.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
@@ -158,8 +159,12 @@ namespace UnityEngine.Purchasing
 
 		public ProductCollection products { get; } = new ProductCollection();
 
-		public void InitiatePurchase(Product product)
+		// The answer comes on the next frame, run by the listener (the game's Purchaser) as a coroutine.
+		public void InitiatePurchase(Product product) { EngineHost.startCoroutine((MonoBehaviour)listener, unpaid(product)); }
+
+		IEnumerator unpaid(Product product)
 		{
+			yield return null;
 			EngineHost.print("[store] purchase " + product.definition.id + " asked: not paid");
 			listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 		}
