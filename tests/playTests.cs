@@ -145,7 +145,11 @@ public class playTests
 		Assert.Equal(coins + 25, gc.pg.coins);
 		Assert.Contains("[analytics] Level Completed = " + score, EngineHost.log);
 		Assert.Contains(EngineHost.log, l => l.StartsWith("[leaderboards] Google Play: " + score + " to "));
+		Assert.Contains("go_title: LEVEL 2-1", game.screen());
 
+		// The level played again from its card: the second game over shows its title too.
+		game.run("click ui hideGameOver_select", "wait 2", "click \"level 4\" playLevel", "wait 4", "touch finish", "wait 10");
+		Assert.Contains("go_title: LEVEL 2-1", game.screen());
 		program.run("click ll nextLevel");
 		EngineHost.wait(3f);
 		Assert.Equal(5, gc.currentLevel);

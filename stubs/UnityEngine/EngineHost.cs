@@ -148,7 +148,7 @@ namespace UnityEngine
 		}
 
 		// A hide clip ("hide", "hidePause", "hidden" ...) leaves its object and children off screen
-		// until a show clip plays, though the object stays active.
+		// until a show clip plays or the object is switched off, though the object stays active.
 		static bool hiddenByClip(Transform t)
 		{
 			for (; t != null; t = t.parent)
@@ -279,6 +279,8 @@ namespace UnityEngine
 					sleep(m);
 					stopCoroutines(m, null);
 				}
+				// An Animator switched off goes back to its default state, as Unity's does.
+				if (c is Animator a && !active) a.state = "";
 			}
 			foreach (Transform child in g.transform)
 			{
