@@ -77,11 +77,12 @@ public static class scene
 
 		GameObject ui = placeholders.blank("ui", null);
 		ui.AddComponent<CanvasScaler>();
+		// cbSystemManager first: its Start sets the platform that navManager's Start reads.
+		ui.AddComponent<cbSystemManager>();
 		navManager nm = ui.AddComponent<navManager>();
 		ui.AddComponent<optionsManager>();
 		ui.AddComponent<pauseManager>();
 		ui.AddComponent<giftManager>();
-		ui.AddComponent<cbSystemManager>();
 		ui.AddComponent<popupManager>();
 		ui.AddComponent<uiManager>();
 

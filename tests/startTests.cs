@@ -5,7 +5,7 @@ using Xunit;
 public class startTests
 {
 	[Fact]
-	public void theGameStartsOnTheHomeScreenWithTheCoinsSavedInTheLastRun()
+	public void theGameStartsOnTheHomeScreenWithTheCoinsSavedInTheLastRunAndThePlatformsLayout()
 	{
 		string prefs = game.start();
 		progressController pg = EngineHost.find("pg").GetComponent<progressController>();
@@ -13,10 +13,11 @@ public class startTests
 		pg.saveProgress();
 		EngineHost.step(1);
 
-		game.start(prefs);
+		game.start(prefs, "mobile");
 		EngineHost.wait(1f);
 		Assert.Equal("home", EngineHost.find("ui").GetComponent<navManager>().currentMenu);
 		Assert.Equal(1234.ToString("n0"), EngineHost.find("pg").GetComponent<progressController>().coins_label.text);
+		Assert.Contains("wm_completion_mobile_label", game.screen());
 		Assert.Empty(EngineHost.errors);
 	}
 }
