@@ -52,7 +52,7 @@ public static class workshop
 		p.robot = robotName;
 		p.robot_piece = piece;
 		p.partAnim = g.GetComponent<Animation>();
-		p.trigger = g.GetComponent<BoxCollider>();
+		p.trigger = g.GetComponent<Collider>();
 		return p;
 	}
 }
