@@ -42,7 +42,8 @@ public static class program
 				foreach (string t in EngineHost.screen()) Console.WriteLine("  | " + t);
 				break;
 			case "click":
-				click(w[1], w[2], w.Length > 3 ? string.Join(" ", w, 3, w.Length - 3) : null);
+				try { click(w[1], w[2], w.Length > 3 ? string.Join(" ", w, 3, w.Length - 3) : null); }
+				catch (Exception e) when (e is FormatException || e is OverflowException || e is InvalidCastException || e is IndexOutOfRangeException) { Console.WriteLine("could not read the argument: " + line); }
 				break;
 			case "key":
 				EngineHost.key((KeyCode)Enum.Parse(typeof(KeyCode), w[1]), w[2] == "down");
