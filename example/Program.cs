@@ -54,6 +54,9 @@ public static class program
 			case "axis":
 				EngineHost.axis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture));
 				break;
+			case "slide":
+				EngineHost.find(w[1]).GetComponent<UnityEngine.UI.Slider>().value = float.Parse(w[2], CultureInfo.InvariantCulture);
+				break;
 			case "touch":
 				touch(w[1]);
 				break;
