@@ -49,6 +49,8 @@ public static class menus
 				level.targets_needed = i % 2 == 1 ? 5 + i : 0;
 				level.crates_needed = i % 3 == 0 ? 3 : 0;
 				level.enemies_needed = i % 3 == 1 ? 2 : 0;
+				// The tutorial's levels hold no coins, targets, crates or enemies (tutorial.cs): its cards ask for none.
+				if (w == 0) level.coins_needed = level.targets_needed = level.crates_needed = level.enemies_needed = 0;
 				level.time_needed = 30 + i;
 				level.goals = new[] { placeholders.blank("completed", level.transform), placeholders.blank("not completed", level.transform) };
 				level.locked_content = placeholders.blank("locked", level.transform);
