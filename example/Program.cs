@@ -42,7 +42,8 @@ public static class program
 				foreach (string t in EngineHost.screen()) Console.WriteLine("  | " + t);
 				break;
 			case "click":
-				click(w[1], w[2], w.Length > 3 ? string.Join(" ", w, 3, w.Length - 3) : null);
+				try { click(w[1], w[2], w.Length > 3 ? string.Join(" ", w, 3, w.Length - 3) : null); }
+				catch (Exception e) when (e is FormatException || e is OverflowException || e is InvalidCastException || e is IndexOutOfRangeException) { Console.WriteLine("could not read the argument: " + line); }
 				break;
 			case "key":
 				EngineHost.key((KeyCode)Enum.Parse(typeof(KeyCode), w[1]), w[2] == "down");
@@ -52,6 +53,9 @@ public static class program
 				break;
 			case "axis":
 				EngineHost.axis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture));
+				break;
+			case "slide":
+				EngineHost.find(w[1]).GetComponent<UnityEngine.UI.Slider>().value = float.Parse(w[2], CultureInfo.InvariantCulture);
 				break;
 			case "touch":
 				touch(w[1]);
@@ -111,6 +115,7 @@ public static class program
 	/// <summary>What a button does: SendMessage on the object, the argument read as the receiver's parameter type.</summary>
 	public static void click(string objectName, string method, string arg)
 	{
+		if (Array.IndexOf(storeAnswers, method) >= 0) { Console.WriteLine(method + ": a purchase goes through the store (Purchaser's BuyConsumable / BuyNonConsumable)"); return; }
 		GameObject g = EngineHost.find(objectName);
 		if (g == null) { Console.WriteLine("no object " + objectName); return; }
 		if (arg == null) { g.SendMessage(method); return; }
@@ -127,6 +132,9 @@ public static class program
 		}
 		g.SendMessage(method, value);
 	}
+
+	// What Purchaser.ProcessPurchase sends once the store says a product was paid for: no button calls them.
+	static readonly string[] storeAnswers = { "buyCoins", "robotBought", "removeAds", "enableCoinDoubler", "unlockAll" };
 
 	static Vector2 vector(string xy)
 	{
