@@ -28,14 +28,7 @@ public static class levels
 		for (int r = 0; r < (card.targets_needed + 6) / 7; r++) targetRig(targets, r, 30f + 10f * r);
 		Transform enemies = scene.obj("Enemies", l).transform;
 		for (int i = 1; i <= card.enemies_needed; i++) bat(enemies, "bat " + i, 30f + 10f * i);
-		for (int i = 1; i <= 3; i++)
-		{
-			GameObject g = thing("star " + i, l, "star", 20f * i);
-			starInfo s = g.AddComponent<starInfo>();
-			s.star_nmb = i;
-			s.trigger = g.GetComponent<Collider>();
-			s.starAnim = g.GetComponent<Animation>();
-		}
+		stars(l, 20f);
 		GameObject e = thing("energy 1", l, "energy", 35f);
 		energyInfo energy = e.AddComponent<energyInfo>();
 		energy.value = 0.25f;
@@ -45,6 +38,19 @@ public static class levels
 		if (id == 5) hangar(scene.obj("Obstacles", l).transform);
 		if (id == 30) forest(scene.obj("Obstacles", l).transform);
 		if (id == 55) hauntedHouse(scene.obj("Obstacles", l).transform);
+	}
+
+	/// <summary>The level's three stars, spacing apart along the track (the tutorial's levels hold them too).</summary>
+	public static void stars(Transform l, float spacing)
+	{
+		for (int i = 1; i <= 3; i++)
+		{
+			GameObject g = thing("star " + i, l, "star", spacing * i);
+			starInfo s = g.AddComponent<starInfo>();
+			s.star_nmb = i;
+			s.trigger = g.GetComponent<Collider>();
+			s.starAnim = g.GetComponent<Animation>();
+		}
 	}
 
 	// A level object z along the track, with its tag, the one collider physics reports for it and

@@ -31,7 +31,7 @@ public static class tutorial
 		EngineHost.find("char").GetComponent<charController>().tut = tut;
 	}
 
-	/// <summary>What a tutorial level (lvl_id 0-3) holds: its steps, each 40 units long.</summary>
+	/// <summary>What a tutorial level (lvl_id 0-3) holds: its steps, each 40 units long, and three stars.</summary>
 	public static void level(GameObject level, int id)
 	{
 		int first = id == 0 ? 1 : id + 3, last = id == 0 ? 3 : id + 3;
@@ -44,6 +44,8 @@ public static class tutorial
 			targets[s] = zone("tut_target_" + s, step, 20f, "tutTarget");
 			finish = zone("tut_finish_" + s, step, 40f, "tutFinish");
 		}
+		// Its three stars stand in the last step, the one the level's game over counts.
+		levels.stars(steps[last].transform, 10f);
 		levelController lvl = level.GetComponent<levelController>();
 		lvl.endTarget = finish.transform;
 		lvl.finish_pos = 40f;
