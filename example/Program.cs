@@ -126,7 +126,7 @@ public static class program
 			{
 				if (m.Name != method || m.GetParameters().Length != 1) continue;
 				Type t = m.GetParameters()[0].ParameterType;
-				if (t == typeof(PointerEventData)) value = new PointerEventData(EventSystem.current) { pressPosition = vector(arg) };
+				if (t == typeof(PointerEventData)) value = pointer(method, vector(arg));
 				else if (t != typeof(string)) value = Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
 			}
 		}
@@ -135,6 +135,16 @@ public static class program
 
 	// What Purchaser.ProcessPurchase sends once the store says a product was paid for: no button calls them.
 	static readonly string[] storeAnswers = { "buyCoins", "robotBought", "removeAds", "enableCoinDoubler", "unlockAll" };
+
+	// Where the finger went down: the press that began the drag (startDrag, the scene's begin-drag
+	// trigger); a later drag event is at the finger's position with that press position.
+	static Vector2 press;
+
+	static PointerEventData pointer(string method, Vector2 at)
+	{
+		if (method == "startDrag") press = at;
+		return new PointerEventData(EventSystem.current) { pressPosition = press, position = at };
+	}
 
 	static Vector2 vector(string xy)
 	{

@@ -104,7 +104,7 @@ public static class menus
 		placeholders.under(s[4], EngineHost.find("go").GetComponent<goManager>(), "go_title");
 		placeholders.under(s[6], EngineHost.find("go").GetComponent<goManager>(), "go_title_failed");
 		placeholders.under(s[6], EngineHost.find("gc").GetComponent<gameController>(), "pausetips");
-		placeholders.under(nm.go_info, EngineHost.find("go").GetComponent<goManager>(), "go_stats_labels", "go_stats_values", "go_goals_coins", "go_goals_targets", "go_goals_crates", "go_goals_completion", "go_goals_failed");
+		placeholders.under(s[4], EngineHost.find("go").GetComponent<goManager>(), "go_stats_labels", "go_stats_values", "go_goals_coins", "go_goals_targets", "go_goals_crates", "go_goals_completion", "go_goals_failed");
 		placeholders.under(nm.go_info, pg, "coins_earned");
 		placeholders.under(nm.gameUI.gameObject, EngineHost.find("gc").GetComponent<gameController>(), "scoreText", "timerText", "ui_goals_labels", "meters_label");
 

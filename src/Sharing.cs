@@ -39,16 +39,16 @@ public class Sharing : MonoBehaviour {
 			AndroidSocialGate.StartShareIntent("Share Crashbots", "Checkout my score in #Crashbots. Can you do better? "+android_url,image,string.Empty);
 		} else {
 			media_image = image;
+			PermissionsManager.ActionPermissionsRequestCompleted += HandleActionPermissionsRequestCompleted;
 			Singleton<PermissionsManager>.Instance.RequestPermissions(new AN_Permission[] { AN_Permission.WRITE_EXTERNAL_STORAGE });
 		}
 	}	
 
 
-	void Awake() {
-		PermissionsManager.ActionPermissionsRequestCompleted += HandleActionPermissionsRequestCompleted;
-	}
-
+	// Subscribed for Sharing's own request alone, so another script's request (Recording's) never
+	// starts a share.
 	private void HandleActionPermissionsRequestCompleted(AN_GrantPermissionsResult res) {
+		PermissionsManager.ActionPermissionsRequestCompleted -= HandleActionPermissionsRequestCompleted;
 		UnityEngine.Debug.Log("HandleActionPermissionsRequestCompleted -- -Completed");
 
 		//iterating with all checked permissions

@@ -78,6 +78,7 @@ public class bossLevelController : MonoBehaviour
             Vector3 newPosition = backgrounds[i].GetComponent<Transform>().position;
             newPosition.z = background_z;
             backgrounds[i].GetComponent<Transform>().position = newPosition;
+            background_triggers[i].enabled = true;
 
             background_z += 50f;
         }

@@ -63,6 +63,17 @@ public class charController : MonoBehaviour
 				{
 					this.startSlide();
 				}
+				// A release is seen in the frame it happens, which may run no physics step.
+				if (Input.GetKeyUp(KeyCode.RightArrow) || Input.GetKeyUp(KeyCode.D))
+				{
+					this.controls.controller_sensitivity = 0.25f;
+					this.moveRight(false);
+				}
+				if (Input.GetKeyUp(KeyCode.LeftArrow) || Input.GetKeyUp(KeyCode.A))
+				{
+					this.controls.controller_sensitivity = 0.25f;
+					this.moveLeft(false);
+				}
 				// Energy drains per frame, not per second, so the drain rate depends on the frame
 				// rate. With energy_drain 0.01, a full bar lasts 100 frames.
 				if (!this.charPaused && !this.platform)
@@ -410,7 +421,7 @@ public class charController : MonoBehaviour
 			if (Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D))
 			{
 				// Keyboard input raises controller sensitivity to 2. Releasing the key restores
-				// 0.25 below.
+				// 0.25 in Update.
 				this.controls.controller_sensitivity = 2f;
 				this.moveRight(true);
 			}
@@ -467,16 +478,6 @@ public class charController : MonoBehaviour
 					this.lt_pos.x = this.lt_pos.x + this.strafeSpeed * 2f;
 					this.lookTarget.localPosition = this.lt_pos;
 				}
-			}
-			if (Input.GetKeyUp(KeyCode.RightArrow) || Input.GetKeyUp(KeyCode.D))
-			{
-				this.controls.controller_sensitivity = 0.25f;
-				this.moveRight(false);
-			}
-			if (Input.GetKeyUp(KeyCode.LeftArrow) || Input.GetKeyUp(KeyCode.A))
-			{
-				this.controls.controller_sensitivity = 0.25f;
-				this.moveLeft(false);
 			}
 			// Recentres the look target so the robot faces straight ahead again after a strafe
 			// ends.
@@ -1193,8 +1194,8 @@ public class charController : MonoBehaviour
 	{
 		if (!this.pushback && !this.controls_blocked)
 		{
-			// The direction comes only from which side of the starting press the finger is on.
-			if (this.startPos - e.pressPosition.x > 0f)
+			// The direction comes only from which side of the starting press the finger is now on.
+			if (this.startPos - e.position.x > 0f)
 			{
 				this.touchRight = false;
 				this.touchLeft = true;

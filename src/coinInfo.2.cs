@@ -20,7 +20,8 @@ public partial class coinInfo : MonoBehaviour
 
 	/// <summary>
 	/// Each frame this sets brightness and alpha from the distance ahead of the player strafe
-	/// object, floats the coin upward while inactive, and destroys it once it is fully transparent.
+	/// object, floats the coin upward while inactive, and destroys it once it has faded out within
+	/// the draw range.
 	/// </summary>
 	private void Update()
 	{
@@ -105,9 +106,10 @@ public partial class coinInfo : MonoBehaviour
 				}
 			}
 		}
-		// The sprites become transparent when the coin drifts out of range or after a fade. Either
-		// way the coin is destroyed, so collected or passed coins do not linger.
-		if (this.c[1].color.a <= 0f)
+		// A coin beyond the far draw range is only hidden, so it appears when the player nears it.
+		// One that is transparent inside the range has faded out and is destroyed, so it does not
+		// linger.
+		if (this.c[1].color.a <= 0f && distance < this.gc.setDrawRange(62f))
 		{
 			Object.Destroy(base.gameObject);
 		}

@@ -74,7 +74,8 @@ public class goManager : MonoBehaviour
         gc.sneeuw.Stop();
 
         // The failure path shows menu 4 like the finish path, but unlocks nothing and saves no
-        // score. It still falls through to the shared goal display below.
+        // score. It ends there: the goal display, reward, ad and recording stop below are the
+        // finish path's.
         if(state == "FAILED!")
         {
             // Disable Hitarea
@@ -123,6 +124,7 @@ public class goManager : MonoBehaviour
             }
 
             nm.hitarea.SetActive(false);
+            yield break;
         }
         else
         {

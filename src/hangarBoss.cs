@@ -985,6 +985,9 @@ public class hangarBoss : MonoBehaviour
         }
         else
         {
+            // The retry waits a frame, so a pool with every crate in use is tried again later
+            // instead of recursing without end.
+            yield return null;
             tryNewCrate();
         }
     }
@@ -1214,6 +1217,7 @@ public class hangarBoss : MonoBehaviour
 
     public void killBoss()
     {
+        StopAllCoroutines(); //stop the current step
         CancelInvoke("retryGuns");
         CancelInvoke("spawnCrate");
         CancelInvoke("spawnLaserObstacle");

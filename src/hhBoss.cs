@@ -778,7 +778,9 @@ public class hhBoss : MonoBehaviour {
             cleanObjects();
         } else
         {
-
+            // The retry waits a frame, so a pool with every crate in use is tried again later
+            // instead of recursing without end.
+            yield return null;
             tryNewCrate();
         }
     }

@@ -148,7 +148,8 @@ public class laserController : MonoBehaviour
 
     /// <summary>
     /// Target hits go through a trigger, not a collision. The trigger child named "targetTrigger"
-    /// hides its target through a coroutine, while other targets hide at once.
+    /// hides its target through a coroutine run on the target, since the shot is switched off right
+    /// after, while other targets hide at once.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
@@ -157,7 +158,7 @@ public class laserController : MonoBehaviour
         {
             if (other.gameObject.name == "targetTrigger")
             {
-                StartCoroutine(other.gameObject.GetComponent<targetHit>().hideTarget());
+                other.gameObject.GetComponent<targetHit>().StartCoroutine(other.gameObject.GetComponent<targetHit>().hideTarget());
             }
             else
             {

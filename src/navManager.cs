@@ -95,14 +95,14 @@ public class navManager : MonoBehaviour {
 			home_containers [1].SetActive (false);
 
 			if (cbSystemManager.controller_attached == true) {
-				EventSystem.current.SetSelectedGameObject (btns [0]);
+				EventSystem.current.SetSelectedGameObject (btns [14]);
 			}
 		} else {
 			home_containers [1].SetActive (true);
 			home_containers [0].SetActive (false);
 
 			if (cbSystemManager.controller_attached == true) {
-				EventSystem.current.SetSelectedGameObject (btns [14]);
+				EventSystem.current.SetSelectedGameObject (btns [0]);
 			}
 		}
 
@@ -586,8 +586,8 @@ public class navManager : MonoBehaviour {
 
 	
 		
-		// The check allows scpos equal to Length, which is one past the last valid index.
-		if (scpos<= ll.levelInfoContainers.Length && scpos >=0) {
+		// Only a valid level index is read.
+		if (scpos< ll.levelInfoContainers.Length && scpos >=0) {
 			scrollpos = (int)ll.levelInfoContainers [scpos].level_nmb-1;
 			// Level numbers are 1-based. Results of 25 or more, and 0 or below, fall back to the
 			// first button, so valid indices are 1 to 24.

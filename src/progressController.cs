@@ -853,8 +853,7 @@ public class progressController : MonoBehaviour
 			this.ms_bg_pos.x = this.mission_bg.localPosition.x;
 			this.ms_mask_pos.x = this.mission_mask.localPosition.x;
 			// The heights depend on the screen aspect ratio. At 1.7 or above the short values are
-			// used, and below 1.5 the tall values are used. Between those, y keeps its previous
-			// value, which is 0 on the first call.
+			// used, and below it (16:10, 4:3) the tall values, as optionsManager splits them.
 			if (Camera.main.aspect >= 1.7f)
 			{
 				this.ms_bg_pos.y = 470f;
@@ -862,7 +861,7 @@ public class progressController : MonoBehaviour
 				this.ms_bg_scale.y = 1040f;
 				this.ms_mask_scale.y = 1020f;
 			}
-			else if (Camera.main.aspect < 1.5f)
+			else
 			{
 				this.ms_bg_pos.y = 670f;
 				this.ms_mask_pos.y = 660f;

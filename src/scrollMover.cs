@@ -29,8 +29,8 @@ public class scrollMover : MonoBehaviour
   {
     this.scroll_index = nmb;
     // Indexes 0–2 pin the view to button 2, and indexes from 3 up to Length-3 follow the selected
-    // button. The last two pin to button 22, so that branch needs at least 23 buttons. With 25
-    // buttons, indexes 23 and 24 both show button 22.
+    // button. The last two pin to button Length-3. With 25 buttons, indexes 23 and 24 both show
+    // button 22.
     if (this.scroll_index > 2 && this.btns.Length > 5)
     {
       if (this.scroll_index < this.btns.Length - 2)
@@ -39,7 +39,7 @@ public class scrollMover : MonoBehaviour
       }
       else if (this.last_scroll == 0)
       {
-        StartCoroutine(this.animateScroller(this.btns[22].GetComponent<RectTransform>()));
+        StartCoroutine(this.animateScroller(this.btns[this.btns.Length - 3].GetComponent<RectTransform>()));
       }
     }
     else if (this.btns.Length > 5)
@@ -61,7 +61,7 @@ public class scrollMover : MonoBehaviour
       }
       else
       {
-        pos = this.scroller.transform.InverseTransformPoint(this.scroller.content.position) - this.scroller.transform.InverseTransformPoint(this.btns[22].GetComponent<RectTransform>().position);
+        pos = this.scroller.transform.InverseTransformPoint(this.scroller.content.position) - this.scroller.transform.InverseTransformPoint(this.btns[this.btns.Length - 3].GetComponent<RectTransform>().position);
       }
       this.scroller.content.anchoredPosition = new Vector2(pos.x, this.scroller.content.anchoredPosition.y);
     }
@@ -123,8 +123,8 @@ public class scrollMover : MonoBehaviour
       t += Time.deltaTime;
       yield return null;
     }
-    // This final assignment also sets y from the offset, while the loop keeps y.
-    this.scroller.content.anchoredPosition = newPos;
+    // The final assignment keeps y too, as the loop does.
+    this.scroller.content.anchoredPosition = new Vector2(newPos.x, this.scroller.content.anchoredPosition.y);
   }
 
   private void ScrollToChildOfContent(RectTransform rectToScrollTo)

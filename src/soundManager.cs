@@ -206,14 +206,14 @@ public class soundManager : MonoBehaviour
         // Fully 3D sound, positioned at the given transform.
         audioSource.spatialBlend = 1f;
         audioSource.minDistance = 10f;
-        // Plays even with sfx disabled; in that case the object is not scheduled for destruction
-        // and null is returned.
-        audioSource.Play();
+        // With sfx disabled nothing plays, the object is destroyed and null is returned.
         if (this.om.sfx_enabled)
         {
+            audioSource.Play();
             UnityEngine.Object.Destroy(gameObject, this.audioLib[12].length);
             return audioSource;
         }
+        UnityEngine.Object.Destroy(gameObject);
         return null;
     }
 

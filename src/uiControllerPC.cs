@@ -59,7 +59,7 @@ public class uiControllerPC : MonoBehaviour
   public void prevBtn()
   {
     AxisEventData axisEvent = new AxisEventData(UnityEngine.EventSystems.EventSystem.current);
-    axisEvent.moveDir = MoveDirection.Right;
+    axisEvent.moveDir = MoveDirection.Left;
     print(axisEvent.selectedObject);
     print(axisEvent);
     print(UnityEngine.EventSystems.EventSystem.current);

@@ -42,12 +42,39 @@ public class bossTests
 	}
 
 	[Fact]
+	public void aPhaseMarkReachedWhileAStepEndsStartsTheNewPhaseAtItsFirstStep()
+	{
+		levelLoader ll = tutorialTests.play(1, 28);
+		hangarBoss boss = ll.boss1;
+		for (int f = 0; f < 600 && !boss.targetDoors.Any(d => d.active); f++) EngineHost.step(1);
+		// The fifth hit comes as the spikes step has laid its last obstacle and waits half a second to move on.
+		boss.health = 800f;
+		boss.obstacles_spawned = boss.max_obstacles - 1;
+		for (int f = 0; f < 600 && boss.obstacles_spawned < boss.max_obstacles; f++) EngineHost.step(1);
+		bossTarget door = boss.targetDoors.First(d => d.active);
+		door.health = 1f;
+		program.run("key X down");
+		program.run("hit " + door.name);
+		Assert.Equal(2, boss.boss_fase);
+		EngineHost.wait(1f);
+		Assert.Equal(0, boss.fase_step);
+		Assert.Equal("spikes", boss.currentStep);
+		Assert.Empty(EngineHost.errors);
+	}
+
+	[Fact]
 	public void theForestAndHauntedHouseBossesAreFoughtInTheirOwnWorldScenes()
 	{
 		levelLoader ll = tutorialTests.play(2, 53);
 		Assert.Equal("cb_world_forest", ll.lm.current_scene);
 		forestBossController forest = ll.boss2;
 		Assert.True(forest.bossActive);
+		// Every crate still lies ahead, so a log's crate finds none free and tries again later.
+		foreach (GameObject crate in forest.crate_pickups)
+		{
+			crate.SetActive(true);
+			crate.transform.position = new Vector3(0f, 0f, 10000f);
+		}
 		fight(ll, forest.targetDoors, forest.moveForward_obj_trigger, forest.pickups, 120f);
 		Assert.Equal("game_over", ll.nm.currentMenu);
 		Assert.Equal(1, PlayerPrefs.GetInt("rdr_lvl_locked_54"));
@@ -69,6 +96,9 @@ public class bossTests
 		hangarBoss boss = ll.boss1;
 		fight(ll, boss.targetDoors, boss.moveForward_obj_trigger, new GameObject[0], 6f);
 		Assert.True(boss.health < 1000f);
+		// The robot runs over a floor segment's mover, which switches its trigger off.
+		program.run("touch " + boss.parent.background_triggers[0].name);
+		Assert.False(boss.parent.background_triggers[0].enabled);
 		for (int s = 0; s < 120 && ll.nm.currentMenu == "game"; s++) EngineHost.wait(1f);
 		EngineHost.wait(1f);
 		Assert.False(boss.bossActive);
@@ -79,6 +109,7 @@ public class bossTests
 		Assert.True(boss.bossActive);
 		Assert.Equal(1000f, boss.health);
 		Assert.Equal(1, boss.boss_fase);
+		Assert.True(boss.parent.background_triggers[0].enabled);
 		Assert.True(ll.gc.char_obj.gameActive);
 		Assert.Empty(EngineHost.errors);
 	}

@@ -102,6 +102,12 @@ public class menusTests
 		run("grant WRITE_EXTERNAL_STORAGE", "click ui showOptions", "wait 1", "click ui toggleRecording", "wait 1");
 		Assert.False(get<optionsManager>("ui").allow_recording);
 		Assert.Contains("RECORDING COULD NOT BE ENABLED.", screen());
+
+		// The camera granted in recording's dialog starts no share: sharing answers its own request alone.
+		start(null, "mobile");
+		run("grant CAMERA", "click ui showOptions", "wait 1", "click ui toggleRecording", "wait 1");
+		Assert.False(get<optionsManager>("ui").allow_recording);
+		Assert.DoesNotContain(EngineHost.log, l => l.StartsWith("[sharing]"));
 		Assert.Empty(EngineHost.errors);
 	}
 
@@ -170,7 +176,11 @@ public class menusTests
 		Assert.Equal(130, pg.coins);
 
 		// The missions popup's list marks the next mission and promises what it pays (25 + 5 x index).
+		// On a 16:10 screen the list gets the taller background and mask.
+		Camera.main.aspect = 1.6f;
 		run("touch pit", "wait 6", "click ui goBack", "wait 1", "click ui showMissionInfo", "click pg createMissionUI", "wait 1");
+		Assert.Equal(1470f, pg.mission_bg.sizeDelta.y);
+		Assert.Equal(1450f, pg.mission_mask.sizeDelta.y);
 		Assert.True(screen().Contains("missions_label: 3 / 100"), screen());
 		Assert.Contains("REWARD: 35 COINS!", pg.missionItems[2].mission_title.text);
 		Assert.Equal("active", pg.missionItems[2].mission_anim.state);
@@ -238,8 +248,20 @@ public class menusTests
 		Assert.True(c.shooting);
 		run("key X up");
 		Assert.False(c.shooting);
+		// A release in a frame without a physics step is seen too: one frame in six has none, and
+		// each round moves the release one frame on.
+		for (int i = 0; i < 6; i++)
+		{
+			run("key RightArrow down");
+			EngineHost.step(2);
+			run("key RightArrow up");
+			Assert.False(c.touchRight);
+			EngineHost.step(3);
+		}
 		run("click char startDrag 100,0", "click char moveDrag 160,0");
 		Assert.True(c.touchRight);
+		run("click char moveDrag 40,0");
+		Assert.True(c.touchLeft);
 		run("click char endDrag");
 		Assert.False(c.touchRight);
 

@@ -53,12 +53,15 @@ public class playTests
 		Assert.True(thing("turret").GetComponent<turretController>().turretActive);
 		Assert.True(thing("ufo").GetComponent<ufoController>().lookAtPlayer);
 		Assert.True(thing("Kogel").activeSelf);
+		targetHit swing = thing("targetTrigger").GetComponent<targetHit>();
 		string[] shots = { "TurretBody", "flying_pickup", "spike_tyre", "spider", "vaas 1", "targetTrigger", "target 1", "bat 1" };
 		foreach (string s in shots) shoot(s);
 		Assert.Equal(shots.Length, (int)gc.shots_hit);
 		Assert.Equal(73, thing("turret").GetComponent<turretController>().health);
 		Assert.Equal(1, gc.targets_level);
 		Assert.False(thing("target 1").GetComponent<BoxCollider>().enabled);
+		// The swinging target's hit effect ends 0.2 s after the shot, though the shot is gone.
+		Assert.False(swing.objects[1].activeSelf);
 
 		switchInfo door = thing("door").GetComponent<switchInfo>();
 		program.run("touch \"switch " + door.correct_trigger + "\"");
@@ -122,7 +125,11 @@ public class playTests
 		EngineHost.step(1);
 		Assert.Equal(1f, near.c[1].color.a);
 		Assert.InRange(mid.c[1].color.a, 0.4f, 0.55f);
-		Assert.True(far == null);
+		// A coin beyond the draw range is hidden until the player nears it.
+		Assert.Equal(0f, far.c[1].color.a);
+		far.transform.position = new Vector3(0f, 0f, ahead + 20f);
+		EngineHost.step(1);
+		Assert.Equal(1f, far.c[1].color.a);
 		Assert.Empty(EngineHost.errors);
 	}
 
@@ -161,10 +168,17 @@ public class playTests
 	public void aRobotOutOfEnergyFailsTheLevelWithoutSavingAndCanRestartOrLeave()
 	{
 		play(1, 4);
-		program.run("touch \"coin 1\"");
+		// Every goal of the level met before the robot falls: a failed level still pays no reward.
+		levelInfo card = gc.ll.levelInfoContainers[4];
+		for (int i = 1; i <= card.coins_needed; i++) program.run("touch \"coin " + i + "\"");
+		for (int i = 1; i <= 3; i++) program.run("touch \"star " + i + "\"");
+		for (int i = 0; i < 9; i++) shoot("crate " + (i / 3 + 1));
+		int coins = gc.pg.coins;
 		program.run("touch pit");
 		EngineHost.wait(4f);
 		Assert.False(robot.gameActive);
+		Assert.Equal(coins, gc.pg.coins);
+		Assert.Equal(0, PlayerPrefs.GetInt("rdr_lvl_completed_4"));
 		Assert.Equal("game_over_failed", gc.nm.currentMenu);
 		Assert.Contains("FAILED!", gc.go.go_title_failed.text);
 		Assert.Equal(1, gc.pg.times_died);

@@ -56,6 +56,8 @@ namespace UnityEngine.EventSystems
 	{
 		public Vector2 pressPosition;
 
+		public Vector2 position;
+
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 	}
 
