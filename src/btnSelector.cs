@@ -15,7 +15,7 @@ public class btnSelector : MonoBehaviour {
 	}
 
 	public void selectInfoHover () {
-		if (EventSystem.current != gameObject) {
+		if (EventSystem.current.currentSelectedGameObject != gameObject) {
 			EventSystem.current.SetSelectedGameObject(gameObject);
 		}
 	}

@@ -1212,7 +1212,7 @@ public class charController : MonoBehaviour
 			// clamped to ±65.
 			if (this.joyStick_pos.localPosition.x >= -66f && this.joyStick_pos.localPosition.x <= 66f)
 			{
-				this.joystick_position.x = e.pressPosition.x;
+				this.joystick_position.x = e.position.x;
 				if (this.joyStick_pos.localPosition.x >= -10f && this.joyStick_pos.localPosition.x <= 10f)
 				{
 					this.strafeSpeed = this.maxStrafeSpeed - 0.01f * this.moveSensitivity;
@@ -1715,6 +1715,8 @@ public class charController : MonoBehaviour
 		this.label_sizes[2].sizeDelta = labelSize2;
 		RenderTexture active = RenderTexture.active;
 		RenderTexture.active = this.charDeath;
+		// The last screenshot is released before the next one is taken.
+		Object.Destroy(this.media_image);
 		this.media_image = new Texture2D(this.charDeath.width, this.charDeath.height);
 		this.media_image.ReadPixels(new Rect(0f, 0f, (float)this.media_image.width, (float)this.media_image.height), 0, 0);
 		this.media_image.Apply();

@@ -107,10 +107,9 @@ public class forestBossController : MonoBehaviour
             CancelInvoke("spawnNewObstacle");
             CancelInvoke("spawnPickup");
             CancelInvoke("tryNewDoor");
-            nextStep();
-            // Set after nextStep, so it overrides doors_closed = false written by a door that
-            // nextStep opened synchronously.
+            // Set before nextStep, so a door that nextStep opens synchronously is flagged open.
             doors_closed = true;
+            nextStep();
         }
     }
 

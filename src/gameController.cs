@@ -107,6 +107,7 @@ public class gameController : MonoBehaviour {
 	public Transform cam_mover;
 	public Transform startPos;
 	public bool camActive;
+	public Coroutine camMove;
 
 	public Text el_score_label;
 	public Animator el_score_anim;
@@ -519,7 +520,7 @@ public class gameController : MonoBehaviour {
 			// the level before the run begins.
 			z.z = levelContainer.wlc.levelContainer_obj [levelContainer.wlc.container_id].GetComponent<levelController> ().endTarget.position.z;
 			cam_mover.position = z;
-			StartCoroutine (SmoothMove (cam_mover.position, startPos.position, camSpeed));
+			camMove = StartCoroutine (SmoothMove (cam_mover.position, startPos.position, camSpeed));
 			camType = type;
 		} else {
 			Vector3 pos = cam_mover.position;
@@ -1057,8 +1058,8 @@ public class gameController : MonoBehaviour {
 
 		sc.playSound (26);
 
-		//Show levelcomplete and tracking UI
-		level_accuracy = (int)((shots_hit / shots_fired) * 100);
+		//Show levelcomplete and tracking UI (a run without shots has 0% accuracy)
+		level_accuracy = shots_fired > 0 ? (int)((shots_hit / shots_fired) * 100) : 0;
 
 		StartCoroutine (go.showEndlessGameOver (score));
 		pg.saveProgress ();
@@ -1279,8 +1280,8 @@ public class gameController : MonoBehaviour {
 	public IEnumerator  takeScreenShot(){
 		uiCam_ss.SetActive (false);
 		yield return new WaitForEndOfFrame(); 
-		// 24-bit depth buffer; the texture is destroyed right after reading so each shot doesn't
-		// leave one allocated.
+		// 24-bit depth buffer; the textures are destroyed right after reading so each shot doesn't
+		// leave them allocated.
 		RenderTexture rt = new RenderTexture(resWidth, resHeight, 24);
 		cameras [cid].targetTexture = rt;
 		Texture2D screenShot = new Texture2D(resWidth, resHeight, TextureFormat.RGB24, false);
@@ -1294,6 +1295,7 @@ public class gameController : MonoBehaviour {
 		cameras [cid].targetTexture = null;
 
 		Destroy(rt);
+		Destroy(screenShot);
 
 		//save the file
 		ScreenCapture.CaptureScreenshot ("E:/DeathRun/Marketing/Ingame Screenshots/cb_ipad_screenshot_" + System.DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss") + ".png", 2);
@@ -1316,9 +1318,9 @@ public class gameController : MonoBehaviour {
 	public void restartGame() {
 		if (gameType == "world") {
 			if (camActive) {
-				// StopCoroutine with a new enumerator doesn't match the running instance;
-				// camActive is reset only when a fly-in completes.
-				StopCoroutine (SmoothMove (Vector3.zero, Vector3.zero, 0.0f));
+				// The running fly-in is stopped and its flag cleared, so the level flies in anew.
+				StopCoroutine (camMove);
+				camActive = false;
 			}
 			StartCoroutine (loadLevel (currentLevel));
 			char_obj.rm.recharge_time = 0;

@@ -87,6 +87,8 @@ public class giftManager : MonoBehaviour
     {
         if (gift_ready)
         {
+            // A second tap while the gift opens finds it taken.
+            gift_ready = false;
             PlayerPrefs.SetInt("crashbots_first_gift", 1);
             gift_popup.SetActive(true);
             gift_popup.GetComponent<Animator>().Play("showUnlock", -1, 0);

@@ -272,6 +272,8 @@ public class hangarBoss : MonoBehaviour
             // The short move out to 25 runs alongside the sneeze animation. The waits below are
             // timed to the animation: the sound at 0.9s, then the tyres 0.15s later.
             StartCoroutine(moveBoss("sneeze", 0.5f));
+            // moveBoss marks the step as moving; the sneeze stays the step until the move forward.
+            currentStep = "sneeze";
             shakeManager.Shake(0.2f, 0.15f);
             gameController.ggc.sc.playSound(29);
             boss_anim.Play("sneeze", -1, 0f);

@@ -189,6 +189,8 @@ public class laserController : MonoBehaviour
     /// </summary>
     void OnCollisionEnter(Collision other)
     {
+        // Only the collision that bounces the shot keeps it flying; reverse is set again below for it.
+        reverse = false;
 
         switch (other.gameObject.tag)
         {

@@ -1604,21 +1604,21 @@ public class progressController : MonoBehaviour
 					unlocked = true;
 				}
 			}
-			else if ((robot_info.weapon_level + 1) * robot_info.upgrade_price < this.coins)
+			if ((robot_info.weapon_level + 1) * robot_info.upgrade_price < this.coins)
 			{
 				if (robot_info.weapon_level < 5 && robot_info.unlocked)
 				{
 					unlocked = true;
 				}
 			}
-			else if ((robot_info.armor_level + 1) * robot_info.upgrade_price < this.coins)
+			if ((robot_info.armor_level + 1) * robot_info.upgrade_price < this.coins)
 			{
 				if (robot_info.armor_level < 5 && robot_info.unlocked)
 				{
 					unlocked = true;
 				}
 			}
-			else if ((robot_info.energy_level + 1) * robot_info.upgrade_price < this.coins && robot_info.energy_level < 5 && robot_info.unlocked)
+			if ((robot_info.energy_level + 1) * robot_info.upgrade_price < this.coins && robot_info.energy_level < 5 && robot_info.unlocked)
 			{
 				unlocked = true;
 			}
@@ -1694,7 +1694,7 @@ public class progressController : MonoBehaviour
 		this.robotUnlockPopup.GetComponent<Animator>().Play("showRobotUnlock");
 		gameController.ggc.sc.playUISound(2);
 		robot_info.loadProgress();
-		Vector2 dmg_sp_scale = new Vector3((float)(200 + 10 * robot_info.weapon_level), this.armor_sprite_upg_size.sizeDelta.y);
+		Vector2 dmg_sp_scale = new Vector3((float)(200 + 10 * robot_info.weapon_level), this.damage_sprite_upg_size.sizeDelta.y);
 		this.damage_sprite_upg_size.sizeDelta = dmg_sp_scale;
 		Vector2 arm_sp_scale = new Vector3((float)(200 + 10 * robot_info.armor_level), this.armor_sprite_upg_size.sizeDelta.y);
 		this.armor_sprite_upg_size.sizeDelta = arm_sp_scale;

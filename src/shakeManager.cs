@@ -46,12 +46,10 @@ public class shakeManager : MonoBehaviour {
 	public static void Shake(float amount, float dur){
 		cam.localPosition = originalTransform;
 
-		magnitude = amount;
-		duration = dur;
-
 		shakeTime = 0;
 		elapsed=0;
 
+		// A shake already running keeps the stronger and longer of the two.
 		if(start_shake){
 			if(duration<dur){
 				duration = dur;
@@ -60,6 +58,8 @@ public class shakeManager : MonoBehaviour {
 				magnitude = amount;
 			}
 		}else{
+			magnitude = amount;
+			duration = dur;
 			start_shake = true;
 		}
 	}

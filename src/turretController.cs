@@ -270,6 +270,8 @@ public class turretController : MonoBehaviour {
   {
     this.health -= damage;
     this.delayed = true;
+    // A hit ends the running volley, so it can neither fire on nor clear the pause at its end.
+    StopAllCoroutines();
     // With delay 1.5, hits at 0 s and 1 s resume at 1.5 s, and the later resume is cancelled. A
     // destroyed turret ignores it because health is no longer above 0.
     Invoke("resumeShooting", this.delay);

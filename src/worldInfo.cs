@@ -91,9 +91,9 @@ public class worldInfo : MonoBehaviour
 		} else {
 			world_rank_txt.text = "0% COMPLETED";
 		}
-		// Sent on every load once all stars are collected. Worlds above 3 send an empty
-		// achievement name.
-		if (world_stars >= max_stars) {
+		// Sent on every load once all stars are collected; a world without stars sends nothing.
+		// Worlds above 3 send an empty achievement name.
+		if (max_stars > 0 && world_stars >= max_stars) {
 			string achievement = string.Empty;
 			if (world_nmb == 0) {
 				achievement = "cb_ach_tutorial_stars";

@@ -16,6 +16,8 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine) { EngineHost.stopCoroutines(this, routine); }
 
+		public void StopCoroutine(Coroutine routine) { EngineHost.stopCoroutines(this, routine.root); }
+
 		public void StopAllCoroutines() { EngineHost.stopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time) { EngineHost.invokes.Add(new EngineHost.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = -1f }); }
