@@ -158,7 +158,8 @@ public class laserController : MonoBehaviour
         {
             if (other.gameObject.name == "targetTrigger")
             {
-                other.gameObject.GetComponent<targetHit>().StartCoroutine(other.gameObject.GetComponent<targetHit>().hideTarget());
+                targetHit target = other.gameObject.GetComponent<targetHit>();
+                target.StartCoroutine(target.hideTarget());
             }
             else
             {

@@ -25,6 +25,15 @@ public class playTests
 		EngineHost.wait(0.2f);
 	}
 
+	// Level 4's goals: its coins, the three stars and its three crates (three hits each).
+	static void meetEveryGoal()
+	{
+		levelInfo card = gc.ll.levelInfoContainers[4];
+		for (int i = 1; i <= card.coins_needed; i++) program.run("touch \"coin " + i + "\"");
+		for (int i = 1; i <= 3; i++) program.run("touch \"star " + i + "\"");
+		for (int i = 0; i < 9; i++) shoot("crate " + (i / 3 + 1));
+	}
+
 	[Fact]
 	public void aLevelChosenOnItsCardFliesInThenRunsTheRobotTheClockAndTheEnergy()
 	{
@@ -137,10 +146,7 @@ public class playTests
 	public void finishingALevelSavesItsResultUnlocksTheNextAndReportsTheScore()
 	{
 		play(1, 4);
-		levelInfo card = gc.ll.levelInfoContainers[4];
-		for (int i = 1; i <= card.coins_needed; i++) program.run("touch \"coin " + i + "\"");
-		for (int i = 1; i <= 3; i++) program.run("touch \"star " + i + "\"");
-		for (int i = 0; i < 9; i++) shoot("crate " + (i / 3 + 1));
+		meetEveryGoal();
 		int coins = gc.pg.coins;
 		program.run("touch finish");
 		EngineHost.wait(10f);
@@ -169,10 +175,7 @@ public class playTests
 	{
 		play(1, 4);
 		// Every goal of the level met before the robot falls: a failed level still pays no reward.
-		levelInfo card = gc.ll.levelInfoContainers[4];
-		for (int i = 1; i <= card.coins_needed; i++) program.run("touch \"coin " + i + "\"");
-		for (int i = 1; i <= 3; i++) program.run("touch \"star " + i + "\"");
-		for (int i = 0; i < 9; i++) shoot("crate " + (i / 3 + 1));
+		meetEveryGoal();
 		int coins = gc.pg.coins;
 		program.run("touch pit");
 		EngineHost.wait(4f);
