@@ -162,7 +162,6 @@ public class charController : MonoBehaviour
 		{
 			base.StartCoroutine(this.enableSpeedTrail());
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -666,7 +665,6 @@ public class charController : MonoBehaviour
 		this.pushback = false;
 		this.char_jump.velocity = new Vector3(0f, 0f, 0f);
 		this.jetpack_ready = true;
-		yield break;
 	}
 
 	/// <summary>
@@ -735,7 +733,6 @@ public class charController : MonoBehaviour
 			this.char_jump.velocity = new Vector3(0f, 0f, 0f);
 			this.jetpack_ready = true;
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -1381,7 +1378,6 @@ public class charController : MonoBehaviour
 		{
 			this.energy += 1f;
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -1440,7 +1436,6 @@ public class charController : MonoBehaviour
 		}
 		yield return new WaitForSeconds(0.25f);
 		this.gameActive = false;
-		yield break;
 	}
 
 	public void finishBoss()
@@ -1490,7 +1485,6 @@ public class charController : MonoBehaviour
 			yield return new WaitForSeconds(1f);
 			this.controls_blocked = false;
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -1529,7 +1523,6 @@ public class charController : MonoBehaviour
 		this.char_jump.velocity = new Vector3(0f, 0f, 0f);
 		yield return new WaitForSeconds(1f);
 		this.controls_blocked = false;
-		yield break;
 	}
 
 	/// <summary>
@@ -1724,7 +1717,6 @@ public class charController : MonoBehaviour
 		RenderTexture.active = active;
 		this.crashCam.SetActive(false);
 		this.crashUI.SetActive(false);
-		yield break;
 	}
 
 	public void shareScreenshot()
@@ -1741,7 +1733,6 @@ public class charController : MonoBehaviour
 		this.charDeath.Release();
 		this.uiRobot.Release();
 		this.uiCrate.Release();
-		yield break;
 	}
 
 	public void chargeEnergy()
@@ -1816,7 +1807,6 @@ public class charController : MonoBehaviour
 			}
 			this.speedTrail.enabled = true;
 		}
-		yield break;
 	}
 
 	public IEnumerator disableSpeedTrail()
@@ -1835,7 +1825,6 @@ public class charController : MonoBehaviour
 			yield return 0;
 		}
 		this.speedTrail.enabled = false;
-		yield break;
 	}
 
 	public float camera_distance = 5f;

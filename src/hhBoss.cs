@@ -846,8 +846,6 @@ public class hhBoss : MonoBehaviour {
 
 		fase_step++;
         nextStep();
-
-        yield break;
     }
 
 
@@ -884,8 +882,6 @@ public class hhBoss : MonoBehaviour {
         
 		fase_step++;
         nextStep();
-
-        yield break;
     }
 
 	/// <summary>
@@ -906,8 +902,6 @@ public class hhBoss : MonoBehaviour {
 
 		fase_step++;
         nextStep();
-		
-		yield break;
     }
 
 
@@ -1342,8 +1336,6 @@ public class hhBoss : MonoBehaviour {
         }
 
         nextStep();
-
-        yield break;
     }
 
 

@@ -142,7 +142,6 @@ public class progressController : MonoBehaviour
 			}
 			base.StartCoroutine(this.hideMissionComplete(3f));
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -164,7 +163,6 @@ public class progressController : MonoBehaviour
 			this.pauseAnim.Play("moveBack_single");
 		}
 		base.StartCoroutine(this.hideMissionPopup("complete"));
-		yield break;
 	}
 
 	/// <summary>
@@ -186,7 +184,6 @@ public class progressController : MonoBehaviour
 		{
 			this.status_object.SetActive(false);
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -303,7 +300,6 @@ public class progressController : MonoBehaviour
 				}
 			}
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -387,7 +383,6 @@ public class progressController : MonoBehaviour
 		base.StartCoroutine(this.hideMissionPopup("active"));
 		this.mission_message_active = false;
 		gameController.ggc.sc.playUISound(1);
-		yield break;
 	}
 
 	/// <summary>
@@ -501,7 +496,6 @@ public class progressController : MonoBehaviour
 		{
 			this.pauseAnim.Play("moveBack_single", -1, 0f);
 		}
-		yield break;
 	}
 
 	public void disableMissions()
@@ -1181,7 +1175,6 @@ public class progressController : MonoBehaviour
 			this.buy_robot_btn.SetActive(true);
 			this.buy_price_label.text = "UNLOCK " + robot_info.unlock_price;
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -1718,7 +1711,6 @@ public class progressController : MonoBehaviour
 		this.armor_sprite_upg.fillAmount = 0f;
 		yield return new WaitForSecondsRealtime(0.5f);
 		gameController.ggc.nm.hitarea.SetActive(false);
-		yield break;
 	}
 
 	/// <summary>
@@ -2076,7 +2068,6 @@ public class progressController : MonoBehaviour
 		this.coins_label.text = this.coins.ToString("n0");
 		this.coins_earned_home.text = this.coins_label.text;
 		this.unlockPopups[3].SetActive(false);
-		yield break;
 	}
 
 	/// <summary>
@@ -2122,7 +2113,6 @@ public class progressController : MonoBehaviour
 		}
 		this.go_coins_earned_label.text = (earned + amount).ToString("n0");
 		this.unlockPopups[7].SetActive(false);
-		yield break;
 	}
 
 	/// <summary>
@@ -2176,7 +2166,6 @@ public class progressController : MonoBehaviour
 			yield return new WaitForSecondsRealtime(0.2f);
 			this.sm.checkUnlocks();
 		}
-		yield break;
 	}
 
 	/// <summary>
@@ -2202,7 +2191,6 @@ public class progressController : MonoBehaviour
 			}
 			yield return 0;
 		}
-		yield break;
 	}
 
 	public IEnumerator unloadPopup(int nmb)
@@ -2210,7 +2198,6 @@ public class progressController : MonoBehaviour
 		yield return new WaitForSeconds(2.5f);
 		this.unlockPopups[nmb].SetActive(false);
 		gameController.ggc.nm.active_popup = string.Empty;
-		yield break;
 	}
 
 	/// <summary>
@@ -2376,7 +2363,6 @@ public class progressController : MonoBehaviour
 		gameController.ggc.sc.playUISound(2);
 		yield return new WaitForSecondsRealtime(0.5f);
 		gameController.ggc.nm.hitarea.SetActive(false);
-		yield break;
 	}
 
 	/// <summary>
@@ -2536,7 +2522,6 @@ public class progressController : MonoBehaviour
 		{
 			base.StartCoroutine(this.sm.gc.nm.setPreviousPopupButtonState());
 		}
-		yield break;
 	}
 
 	/// <summary>

@@ -31,7 +31,6 @@ public class soundManager : MonoBehaviour
             }
             yield return 0;
         }
-        yield break;
     }
 
     public void stopMusic()
@@ -105,7 +104,6 @@ public class soundManager : MonoBehaviour
                 yield return 0;
             }
         }
-        yield break;
     }
 
     public IEnumerator stopJetPack()
@@ -128,7 +126,6 @@ public class soundManager : MonoBehaviour
             }
             this.jp_loop.Stop();
         }
-        yield break;
     }
 
     public IEnumerator playRun()
@@ -149,7 +146,6 @@ public class soundManager : MonoBehaviour
                 yield return 0;
             }
         }
-        yield break;
     }
 
     public void stopRun()

@@ -94,7 +94,6 @@ public class tutController : MonoBehaviour
         gameController.ggc.char_obj.char_anim.CrossFade("cheer", 0.1f);
         gameController.ggc.char_obj.stopChar();
         gameController.ggc.tutText.SetActive(false);
-        yield break;
     }
 
     public void resetStep()
@@ -154,7 +153,6 @@ public class tutController : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         gameController.ggc.nm.fadeUI.SetActive(false);
         this.reset = false;
-        yield break;
     }
 
     public IEnumerator showFade()
@@ -167,7 +165,6 @@ public class tutController : MonoBehaviour
         this.showTitle();
         yield return new WaitForSeconds(0.1f);
         gameController.ggc.nm.fadeUI.SetActive(false);
-        yield break;
     }
 
     public void hitTutTarget()

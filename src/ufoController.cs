@@ -139,7 +139,6 @@ public class ufoController : MonoBehaviour
         {
             this.stopShooting();
         }
-        yield break;
     }
 
     public void startShooting()
