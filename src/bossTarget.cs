@@ -28,7 +28,7 @@ public class bossTarget : MonoBehaviour
 
     public void spawnTarget()
     {
-        health = (float)max_health;
+        health = max_health;
         Color c = hitMat.material.color;
         c.a = 0f;
         hitMat.material.color = c;
@@ -53,7 +53,7 @@ public class bossTarget : MonoBehaviour
         // not queued.
         if (active && !timed_out)
         {
-            health -= (float)damage;
+            health -= damage;
             timed_out = true;
 
             anim["hit"].speed = speed;

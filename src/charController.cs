@@ -1711,7 +1711,7 @@ public class charController : MonoBehaviour
 		// The last screenshot is released before the next one is taken.
 		Object.Destroy(this.media_image);
 		this.media_image = new Texture2D(this.charDeath.width, this.charDeath.height);
-		this.media_image.ReadPixels(new Rect(0f, 0f, (float)this.media_image.width, (float)this.media_image.height), 0, 0);
+		this.media_image.ReadPixels(new Rect(0f, 0f, this.media_image.width, this.media_image.height), 0, 0);
 		this.media_image.Apply();
 		// Restore the previously active render texture so later rendering is not redirected.
 		RenderTexture.active = active;

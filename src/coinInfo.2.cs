@@ -77,7 +77,7 @@ public partial class coinInfo : MonoBehaviour
 		{
 			// The goal is the fractional part of the "coin" animation time, so it always lies in
 			// [0,1).
-			this.active_goal = 0f + this.anim["coin"].normalizedTime % 1f;
+			this.active_goal = this.anim["coin"].normalizedTime % 1f;
 			if (this.active_goal < this.active_val)
 			{
 				// Moves active_val toward the goal at 4/active_time per second without

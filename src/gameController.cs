@@ -562,8 +562,8 @@ public class gameController : MonoBehaviour {
 			while (t <= 1.0f) {
 				// t advances by deltaTime/seconds, so the move takes about `seconds` of scaled
 				// time, e.g. 2 s at camSpeed 2. It pauses while timeScale is 0.
-				float value = t += Time.deltaTime / seconds;
-				cam_mover.position = Vector3.Lerp (startpos, endpos, Mathf.SmoothStep(0f, 1f, value));
+				t += Time.deltaTime / seconds;
+				cam_mover.position = Vector3.Lerp (startpos, endpos, Mathf.SmoothStep(0f, 1f, t));
 				// The start actions run once, on the frame t first reaches 1, and the loop then
 				// exits because t > 1. Non-default camTypes show the tutorial start button instead
 				// of starting the run.
@@ -627,13 +627,13 @@ public class gameController : MonoBehaviour {
             }
 
  			while (t <= 1.0f) {
-                float value = t += Time.deltaTime / seconds;
+                t += Time.deltaTime / seconds;
 			
-				main_light.color = Color.Lerp(currentLightColor, new_colors[0], Mathf.SmoothStep(0f, 1f, value));
-				RenderSettings.ambientSkyColor = Color.Lerp(currentSkyColor, new_colors[1], Mathf.SmoothStep(0f, 1f, value));
-				RenderSettings.ambientEquatorColor = Color.Lerp(currentEqColor, new_colors[2], Mathf.SmoothStep(0f, 1f, value));
-				RenderSettings.ambientGroundColor = Color.Lerp(currentGroundColor, new_colors[3], Mathf.SmoothStep(0f, 1f, value));
-				RenderSettings.fogColor = Color.Lerp(currentFogColor, new_colors[4], Mathf.SmoothStep(0f, 1f, value));
+				main_light.color = Color.Lerp(currentLightColor, new_colors[0], Mathf.SmoothStep(0f, 1f, t));
+				RenderSettings.ambientSkyColor = Color.Lerp(currentSkyColor, new_colors[1], Mathf.SmoothStep(0f, 1f, t));
+				RenderSettings.ambientEquatorColor = Color.Lerp(currentEqColor, new_colors[2], Mathf.SmoothStep(0f, 1f, t));
+				RenderSettings.ambientGroundColor = Color.Lerp(currentGroundColor, new_colors[3], Mathf.SmoothStep(0f, 1f, t));
+				RenderSettings.fogColor = Color.Lerp(currentFogColor, new_colors[4], Mathf.SmoothStep(0f, 1f, t));
 
 				yield return null;
 
@@ -836,7 +836,7 @@ public class gameController : MonoBehaviour {
                     sc.playSound(24);
                     int crate_bonus = 25 * crates_level;
                     increaseScore(crate_bonus, particles_pos[pid], "ALL CRATES DESTROYED!\n+" + crate_bonus.ToString("n0"));
-                    mh.SendMessage("trackCrates", (int)crates_level);
+                    mh.SendMessage("trackCrates", crates_level);
                     shakeManager.Shake(0.2f, 0.1f);
                     yield return new WaitForSeconds(0.5f);
 				}
@@ -850,7 +850,7 @@ public class gameController : MonoBehaviour {
                     sc.playSound(24);
                     int targets_bonus = 25 * targets_level;
                     increaseScore(targets_bonus, particles_pos[pid], "ALL TARGETS DESTROYED!\n+" + targets_bonus.ToString("n0"));
-                    mh.SendMessage("trackTargets", (int)targets_level);
+                    mh.SendMessage("trackTargets", targets_level);
                     shakeManager.Shake(0.2f, 0.1f);
                     yield return new WaitForSeconds(0.5f);
 				}
@@ -865,7 +865,7 @@ public class gameController : MonoBehaviour {
                     // Enemies are worth double, 50 each, e.g. 8 enemies gives +400.
                     int enemies_bonus = 50 * enemies_level;
                     increaseScore(enemies_bonus, particles_pos[pid], "ALL ENEMIES DESTROYED!\n+" + enemies_bonus.ToString("n0"));
-                    mh.SendMessage("trackEnemies", (int)enemies_level);
+                    mh.SendMessage("trackEnemies", enemies_level);
                     shakeManager.Shake(0.2f, 0.1f);
                     yield return new WaitForSeconds(0.5f);
 				}

@@ -599,7 +599,7 @@ public class navManager : MonoBehaviour {
 
 
 
-		ll.levelContainers [currentWorld].GetComponent<scrollMover> ().setScrollPosition ((int)scrollpos);
+		ll.levelContainers [currentWorld].GetComponent<scrollMover> ().setScrollPosition (scrollpos);
 		EventSystem.current.SetSelectedGameObject (ll.levelContainers [currentWorld].GetComponent<scrollMover> ().btns [scrollpos]);
 	}
 

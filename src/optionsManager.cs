@@ -236,7 +236,7 @@ public class optionsManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0.5f);
 		// Scales both sides by 2/3 and truncates, so 1920x1080 becomes 1280x720.
-		Screen.SetResolution ((int)((float)native_width * 0.6667f), (int)((float)native_height * 0.6667f), true);
+		Screen.SetResolution ((int)(native_width * 0.6667f), (int)(native_height * 0.6667f), true);
 	}
 
 	public void enableAndroidRecording ()
@@ -353,7 +353,7 @@ public class optionsManager : MonoBehaviour
 			} else {
 				endlessController.elc.disableAmbient ();
 			}
-			Screen.SetResolution ((int)((float)native_width * 0.6667f), (int)((float)native_height * 0.6667f), true);
+			Screen.SetResolution ((int)(native_width * 0.6667f), (int)(native_height * 0.6667f), true);
 		}
 	}
 

@@ -28,11 +28,6 @@ public class plankController : MonoBehaviour
 		this.gc.pc.spawnRockExplode(this.splash3.position);
 		this.gc.pc.spawnRockExplode(this.splash4.position);
 		this.gc.sc.playSound(34);
-		yield break;
-	}
-
-	public plankController()
-	{
 	}
 
 	public gameController gc;

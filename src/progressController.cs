@@ -58,7 +58,7 @@ public class progressController : MonoBehaviour
 			this.mission_complete_object.GetComponent<Animator>().Play("showPop");
 			this.pauseAnim.Play("moveDown_single", -1, 0f);
 			gameController.ggc.sc.playUISound(0);
-			gameController.ggc.mh.SendMessage("trackMissions", (object)this.currentMission);
+			gameController.ggc.mh.SendMessage("trackMissions", this.currentMission);
 			string reward_string = string.Empty;
 			// Missions 9, 19, 24, 35, 44, 49, 59 and 74 give a robot part instead of coins. The
 			// same index list is repeated in showCurrentMission, setGoMission, loadProgress and
@@ -560,7 +560,7 @@ public class progressController : MonoBehaviour
 			this.stars = int.Parse(progress[1]);
 			this.energy = int.Parse(progress[2]);
 			this.enemies_killed = int.Parse(progress[3]);
-			this.distance_covered = (float)int.Parse(progress[4]);
+			this.distance_covered = int.Parse(progress[4]);
 			this.currentMission = int.Parse(progress[5]);
 			// An index past the end of the mission list is treated as all missions done and forced
 			// to 100.
@@ -650,10 +650,10 @@ public class progressController : MonoBehaviour
 			// Completion combines robots unlocked, robots fully upgraded, stars and worlds
 			// unlocked. Each is counted against its own maximum. For example, 5 robots contribute
 			// 5 + 5 * 20 = 105 to the denominator.
-			robots_progress += (float)robotCount;
-			robot_items += (float)this.robots.Length;
-			robots_progress += (float)robotUpgrades;
-			robot_items += (float)(this.robots.Length * 20);
+			robots_progress += robotCount;
+			robot_items += this.robots.Length;
+			robots_progress += robotUpgrades;
+			robot_items += this.robots.Length * 20;
 			this.robots_unlocked_label.text = string.Concat(new object[]
 			{
 				"ROBOTS UNLOCKED: ",
@@ -662,8 +662,8 @@ public class progressController : MonoBehaviour
 				this.robots.Length
 			});
 			this.sm.getProgress();
-			robots_progress += (float)gameController.ggc.sm.total_stars;
-			robot_items += (float)gameController.ggc.sm.max_stars;
+			robots_progress += gameController.ggc.sm.total_stars;
+			robot_items += gameController.ggc.sm.max_stars;
 			int worlds_unlocked = 0;
 			int levels_total = 0;
 			for (int j = 0; j < gameController.ggc.ll.worldContainers.Length; j++)
@@ -674,8 +674,8 @@ public class progressController : MonoBehaviour
 					worlds_unlocked++;
 				}
 			}
-			robots_progress += (float)worlds_unlocked;
-			robot_items += (float)gameController.ggc.ll.worldContainers.Length;
+			robots_progress += worlds_unlocked;
+			robot_items += gameController.ggc.ll.worldContainers.Length;
 			this.stats_left.text = string.Concat(new object[]
 			{
 				(this.distance_covered / 1000f).ToString("F2"),
@@ -1071,9 +1071,9 @@ public class progressController : MonoBehaviour
 		}
 		robot_info.loadProgress();
 		// The upgrade bar widths grow 10 per level. For example, level 5 gives 200 + 50 = 250.
-		Vector2 dmg_sp_scale = new Vector3((float)(200 + 10 * robot_info.weapon_level), this.damage_sprite_upg_size.sizeDelta.y);
+		Vector2 dmg_sp_scale = new Vector2(200 + 10 * robot_info.weapon_level, this.damage_sprite_upg_size.sizeDelta.y);
 		this.damage_sprite_upg_size.sizeDelta = dmg_sp_scale;
-		Vector2 arm_sp_scale = new Vector3((float)(200 + 10 * robot_info.armor_level), this.armor_sprite_upg_size.sizeDelta.y);
+		Vector2 arm_sp_scale = new Vector2(200 + 10 * robot_info.armor_level, this.armor_sprite_upg_size.sizeDelta.y);
 		this.armor_sprite_upg_size.sizeDelta = arm_sp_scale;
 		if (robot_info.unlocked)
 		{
@@ -1482,19 +1482,19 @@ public class progressController : MonoBehaviour
 		this.char_obj.jetpack_speed = robot_info.rb_jp_speed;
 		// Armor scales with level + 1. For example, at level 0 the armor is the robot's factor
 		// times 1.
-		this.char_obj.armor = robot_info.rb_armor_factor * (float)(robot_info.armor_level + 1);
+		this.char_obj.armor = robot_info.rb_armor_factor * (robot_info.armor_level + 1);
 		// For example, at energy level 4 the drain is lowered by 5 / 50000 = 0.0001, and the slide
 		// cost becomes 0.1 - 5 * 0.005 = 0.075.
-		this.char_obj.energy_drain = robot_info.rb_energy_factor - ((float)robot_info.energy_level + 1f) / 50000f;
-		this.char_obj.slideCost = 0.1f - ((float)robot_info.energy_level + 1f) * 0.005f;
+		this.char_obj.energy_drain = robot_info.rb_energy_factor - (robot_info.energy_level + 1f) / 50000f;
+		this.char_obj.slideCost = 0.1f - (robot_info.energy_level + 1f) * 0.005f;
 		// For example, the jetpack cost rises by (level + 1) * 7.5, so it is 7.5 above the base at
 		// level 0.
-		this.char_obj.jpCost = robot_info.rb_jp_cost + ((float)robot_info.jetpack_level + 1f) * 7.5f;
+		this.char_obj.jpCost = robot_info.rb_jp_cost + (robot_info.jetpack_level + 1f) * 7.5f;
 		this.char_obj.ss_timer = robot_info.rb_ss_timer;
 		this.char_obj.ss_complete_timer = robot_info.rb_ss_complete_timer;
 		// For example, damage is the base plus (level + 1) * 2.5, cast down to an int per laser,
 		// so level 1 adds 5.
-		float bullet_damage = robot_info.rb_bullet_damage + ((float)robot_info.weapon_level + 1f) * 2.5f;
+		float bullet_damage = robot_info.rb_bullet_damage + (robot_info.weapon_level + 1f) * 2.5f;
 		for (int i = 0; i < this.char_obj.lasers.Length; i++)
 		{
 			this.char_obj.lasers[i] = robot_info.rb_bullets[i];
@@ -1559,13 +1559,13 @@ public class progressController : MonoBehaviour
 		this.char_obj.strafeSpeed = robot_info.rb_strafe_speed;
 		this.char_obj.gas = robot_info.rb_jp_gas;
 		this.char_obj.jetpack_speed = robot_info.rb_jp_speed;
-		this.char_obj.armor = robot_info.rb_armor_factor * (float)(robot_info.armor_level + 1);
-		this.char_obj.energy_drain = robot_info.rb_energy_factor - ((float)robot_info.energy_level + 1f) / 50000f;
-		this.char_obj.slideCost = 0.1f - ((float)robot_info.energy_level + 1f) * 0.005f;
-		this.char_obj.jpCost = robot_info.rb_jp_cost + ((float)robot_info.jetpack_level + 1f) * 7.5f;
+		this.char_obj.armor = robot_info.rb_armor_factor * (robot_info.armor_level + 1);
+		this.char_obj.energy_drain = robot_info.rb_energy_factor - (robot_info.energy_level + 1f) / 50000f;
+		this.char_obj.slideCost = 0.1f - (robot_info.energy_level + 1f) * 0.005f;
+		this.char_obj.jpCost = robot_info.rb_jp_cost + (robot_info.jetpack_level + 1f) * 7.5f;
 		this.char_obj.ss_timer = robot_info.rb_ss_timer;
 		this.char_obj.ss_complete_timer = robot_info.rb_ss_complete_timer;
-		float bullet_damage = robot_info.rb_bullet_damage + ((float)robot_info.weapon_level + 1f) * 2.5f;
+		float bullet_damage = robot_info.rb_bullet_damage + (robot_info.weapon_level + 1f) * 2.5f;
 		for (int i = 0; i < this.char_obj.lasers.Length; i++)
 		{
 			this.char_obj.lasers[i] = robot_info.rb_bullets[i];
@@ -1687,9 +1687,9 @@ public class progressController : MonoBehaviour
 		this.robotUnlockPopup.GetComponent<Animator>().Play("showRobotUnlock");
 		gameController.ggc.sc.playUISound(2);
 		robot_info.loadProgress();
-		Vector2 dmg_sp_scale = new Vector3((float)(200 + 10 * robot_info.weapon_level), this.damage_sprite_upg_size.sizeDelta.y);
+		Vector2 dmg_sp_scale = new Vector2(200 + 10 * robot_info.weapon_level, this.damage_sprite_upg_size.sizeDelta.y);
 		this.damage_sprite_upg_size.sizeDelta = dmg_sp_scale;
-		Vector2 arm_sp_scale = new Vector3((float)(200 + 10 * robot_info.armor_level), this.armor_sprite_upg_size.sizeDelta.y);
+		Vector2 arm_sp_scale = new Vector2(200 + 10 * robot_info.armor_level, this.armor_sprite_upg_size.sizeDelta.y);
 		this.armor_sprite_upg_size.sizeDelta = arm_sp_scale;
 		this.locked_ui.SetActive(false);
 		this.unlocked_ui.SetActive(true);
@@ -2051,12 +2051,12 @@ public class progressController : MonoBehaviour
 			temp_anim_speed += Time.deltaTime / 1f;
 			if (message == "COINS DOUBLED!")
 			{
-				this.coins_earned.text = Mathf.Round(Mathf.Lerp((float)temp_coins, (float)(temp_coins * 2), Mathf.SmoothStep(0f, 1f, temp_anim_speed))) + string.Empty;
+				this.coins_earned.text = Mathf.Round(Mathf.Lerp(temp_coins, temp_coins * 2, Mathf.SmoothStep(0f, 1f, temp_anim_speed))) + string.Empty;
 				this.go_coins_earned_label.text = this.coins_earned.text;
 			}
 			else
 			{
-				this.coins_label.text = Mathf.Round(Mathf.Lerp((float)temp_coins, (float)(temp_coins + amount), Mathf.SmoothStep(0f, 1f, temp_anim_speed))).ToString("n0") + string.Empty;
+				this.coins_label.text = Mathf.Round(Mathf.Lerp(temp_coins, temp_coins + amount, Mathf.SmoothStep(0f, 1f, temp_anim_speed))).ToString("n0") + string.Empty;
 				this.coins_earned_home.text = this.coins_label.text;
 			}
 			if (temp_anim_speed >= 1f)
@@ -2104,7 +2104,7 @@ public class progressController : MonoBehaviour
 		while (temp_anim_speed <= 1f)
 		{
 			temp_anim_speed += Time.deltaTime / 1f;
-			this.go_coins_earned_label.text = Mathf.Round(Mathf.Lerp((float)temp_coins, (float)(temp_coins + amount), Mathf.SmoothStep(0f, 1f, temp_anim_speed))).ToString("n0") + string.Empty;
+			this.go_coins_earned_label.text = Mathf.Round(Mathf.Lerp(temp_coins, temp_coins + amount, Mathf.SmoothStep(0f, 1f, temp_anim_speed))).ToString("n0") + string.Empty;
 			if (temp_anim_speed >= 1f)
 			{
 				yield return 0;
@@ -2182,7 +2182,7 @@ public class progressController : MonoBehaviour
 		while (temp_anim_speed <= 1f)
 		{
 			temp_anim_speed += Time.deltaTime / 1f;
-			int tempCoins = (int)Mathf.Round(Mathf.Lerp((float)oldCoins, (float)newCoins, Mathf.SmoothStep(0f, 1f, temp_anim_speed)));
+			int tempCoins = (int)Mathf.Round(Mathf.Lerp(oldCoins, newCoins, Mathf.SmoothStep(0f, 1f, temp_anim_speed)));
 			this.coins_label.text = tempCoins.ToString("n0") + string.Empty;
 			this.coins_earned_home.text = this.coins_label.text;
 			if (temp_anim_speed >= 1f)
@@ -2530,9 +2530,9 @@ public class progressController : MonoBehaviour
 	/// </summary>
 	public string convertTimeString(int time_score)
 	{
-		float hrs = Mathf.Floor((float)(time_score / 3600));
-		float mins = Mathf.Floor((float)(time_score - (int)(hrs * 3600f)) / 60f);
-		float secs = (float)(time_score - (int)(hrs * 3600f) - (int)(mins * 60f));
+		float hrs = Mathf.Floor(time_score / 3600);
+		float mins = Mathf.Floor((time_score - (int)(hrs * 3600f)) / 60f);
+		float secs = time_score - (int)(hrs * 3600f) - (int)(mins * 60f);
 		string hrs_converted;
 		if (hrs < 10f)
 		{
