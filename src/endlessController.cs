@@ -111,7 +111,7 @@ public class endlessController : MonoBehaviour {
 		// of the run.
 		Vector3 newpos = sectorCollider.localPosition;
 		newpos.z = -25;
-		sectorCollider.localPosition = newpos;;
+		sectorCollider.localPosition = newpos;
 
 		// Three sections are laid out ahead at z 0, 50 and 100 before the player starts moving.
 		spawnNextLevel ();

@@ -535,10 +535,6 @@ public class forestBossController : MonoBehaviour
         {
             StartCoroutine(spawnObstacle());
         }
-        else
-        {
-
-        }
     }
 
     public void spawnNewObstacle()
@@ -552,9 +548,6 @@ public class forestBossController : MonoBehaviour
             if (currentStep == "spikes" || currentStep == "zaag" || currentStep == "stronk")
             {
                 StartCoroutine(spawnObstacle());
-            }
-            else
-            {
             }
         }
     }
@@ -773,7 +766,7 @@ public class forestBossController : MonoBehaviour
             }
             else
             {
-                type = "right"; ;
+                type = "right";
             }
         }
 
@@ -1149,7 +1142,7 @@ public class forestBossController : MonoBehaviour
 
             if(t >= 1 || gameController.ggc.char_obj.pushback)
             { 
-                yield return 0; ;
+                yield return 0;
             }
 
             yield return 0;
@@ -1326,7 +1319,7 @@ public class forestBossController : MonoBehaviour
             boss_fase = 2;
             fase_step = 0;
             killBoss();
-            nextStep(); ;
+            nextStep();
             faseParticles[0].SetActive(true);
             explosions[0].Play();
             gameController.ggc.increaseScore(750, explosions[0].transform,"score");

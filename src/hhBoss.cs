@@ -651,7 +651,7 @@ public class hhBoss : MonoBehaviour {
 		if(!gameController.ggc.char_obj.pushback) {
 			// Nothing spawns until the boss is more than 30 units along z; it just retries after
 			// spawnTimer.
-			if((transform.position.z) > 30f) {
+			if(transform.position.z > 30f) {
 				int range = obstacles.Length;
 				// Phases 1-2 pick from the first 10 obstacles, phases 3-4 from the first 20, and
 				// later phases from all of them. The array must hold at least 20 entries.
@@ -917,7 +917,7 @@ public class hhBoss : MonoBehaviour {
        
         // Doors only appear once the boss is more than 30 units along z. Before that, it checks
         // again after doorTimer.
-        if ((transform.position.z) > 30f)
+        if (transform.position.z > 30f)
         {
             
             if (rd != activeDoor)
