@@ -529,8 +529,8 @@ public class charController : MonoBehaviour
 				}
 				else if (this.jetpack_height > 0f)
 				{
-					// Without jetpack, the remaining height decays twice as fast as it is counted
-					// down in y, then landRobot fires.
+					// Without jetpack, the remaining height decays faster (twice the speed) than it is
+					// counted down in y (1.5 times the speed), then landRobot fires.
 					this.jetpack_height -= this.jetpack_speed * 2f;
 					this.jp_pos = this.charJetPack.position;
 					this.jp_pos.y = this.jp_pos.y - this.jetpack_speed * 1.5f;

@@ -26,14 +26,14 @@ public class endlessController : MonoBehaviour {
 	public GameObject hauntedLevels;
 
 	public GameObject[] startPlatform;
-	/// <summary>
-	/// Static handle so other scripts reach the current instance; set each time this object is
-	/// enabled.
-	/// </summary>
 	public static int currentSector = 0;
 
 	public Transform sectorCollider;
 
+	/// <summary>
+	/// Static handle so other scripts reach the current instance; set each time this object is
+	/// enabled.
+	/// </summary>
 	public static endlessController elc;
 
 	public GameObject[] ambient;

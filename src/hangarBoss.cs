@@ -647,8 +647,8 @@ public class hangarBoss : MonoBehaviour
             }
 
         }
-        // Reached only when the player is being pushed back. The boss z check above handles its
-        // own retry inside the block, and both paths reschedule themselves.
+        // Reached while the player is being pushed back or the boss is not yet 30 units along z;
+        // every path inside the block above reschedules itself.
         Invoke("spawnNewObstacle", spawnTimer);
     }
 
@@ -677,7 +677,8 @@ public class hangarBoss : MonoBehaviour
 
             if(randomMoveSpawnPos == 1)
             {
-                // In the side lanes, only the small spawn animation is used.
+                // The middle lane gets a random spawn animation; Random.Range(0,4) gives 0 to 3,
+                // so the last branch is never taken.
                 int rn = Random.Range(0, 4);
                 if (rn == 0)
                 {
@@ -703,6 +704,7 @@ public class hangarBoss : MonoBehaviour
             }
             else
             {
+                // In the side lanes, only the small spawn animation is used.
                 moveObstacles[ro].GetComponent<animController>().type = "spawn_small";
                 moveObstacles[ro].GetComponent<animController>().resetAnim();
             }
