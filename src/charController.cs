@@ -1706,7 +1706,7 @@ public class charController : MonoBehaviour
 		this.label_sizes[0].sizeDelta = labelSize0;
 		labelSize2 = new Vector2(94f + this.label_sizes[3].sizeDelta.x, this.label_sizes[2].sizeDelta.y);
 		this.label_sizes[2].sizeDelta = labelSize2;
-		RenderTexture active = RenderTexture.active;
+		RenderTexture previousActive = RenderTexture.active;
 		RenderTexture.active = this.charDeath;
 		// The last screenshot is released before the next one is taken.
 		Object.Destroy(this.media_image);
@@ -1714,7 +1714,7 @@ public class charController : MonoBehaviour
 		this.media_image.ReadPixels(new Rect(0f, 0f, this.media_image.width, this.media_image.height), 0, 0);
 		this.media_image.Apply();
 		// Restore the previously active render texture so later rendering is not redirected.
-		RenderTexture.active = active;
+		RenderTexture.active = previousActive;
 		this.crashCam.SetActive(false);
 		this.crashUI.SetActive(false);
 	}

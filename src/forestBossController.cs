@@ -756,11 +756,11 @@ public class forestBossController : MonoBehaviour
 
         if(type == "random")
         {
-            int a = UnityEngine.Random.Range(0, 3);
-            if(a == 0)
+            int r = UnityEngine.Random.Range(0, 3);
+            if(r == 0)
             {
                 type = "center";
-            }else if(a == 1)
+            }else if(r == 1)
             {
                 type = "left";
             }

@@ -515,11 +515,11 @@ public class gameController : MonoBehaviour {
 		// Levels 28, 53 and 78 are the boss levels (see completeBoss). They skip the fly-in and
 		// start the game after a fixed 2 s intro.
 		if (currentLevel != 28 && currentLevel != 53 && currentLevel != 78) {
-			Vector3 z = cam_mover.position;
+			Vector3 pos = cam_mover.position;
 			// The camera rig starts at the level's end z and glides back to startPos, previewing
 			// the level before the run begins.
-			z.z = levelContainer.wlc.levelContainer_obj [levelContainer.wlc.container_id].GetComponent<levelController> ().endTarget.position.z;
-			cam_mover.position = z;
+			pos.z = levelContainer.wlc.levelContainer_obj [levelContainer.wlc.container_id].GetComponent<levelController> ().endTarget.position.z;
+			cam_mover.position = pos;
 			camMove = StartCoroutine (SmoothMove (cam_mover.position, startPos.position, camSpeed));
 			camType = type;
 		} else {

@@ -932,27 +932,27 @@ public class hangarBoss : MonoBehaviour
     /// </summary>
     public void spawnStar(int health, int nmb)
     {
-        int rpos = 0;
+        int star_nmb = 0;
         if (health == 750)
         {
-            rpos = 0;
+            star_nmb = 0;
         }else if(health == 500)
         {
-            rpos = 1;
+            star_nmb = 1;
         }
         else if (health == 250)
         {
-            rpos = 2;
+            star_nmb = 2;
         }
 
         StartCoroutine(showUitlaat());
         boss_anim.Play("spawn", -1, 0f);
         shakeManager.Shake(0.2f, 0.2f);
-        Vector3 pos1 = Stars[rpos].GetComponent<Transform>().position;
+        Vector3 pos1 = Stars[star_nmb].GetComponent<Transform>().position;
         pos1.x = obj_spawnpoints[nmb].position.x;
         pos1.z = obj_spawnpoints[nmb].position.z;
-        Stars[rpos].GetComponent<Transform>().position = pos1;
-        Stars[rpos].SetActive(true);
+        Stars[star_nmb].GetComponent<Transform>().position = pos1;
+        Stars[star_nmb].SetActive(true);
 
         gameController.ggc.pc.spawnObject(obj_spawnpoints[nmb].position);
         gameController.ggc.sc.playSound(28);

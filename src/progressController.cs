@@ -724,46 +724,46 @@ public class progressController : MonoBehaviour
 			if (this.currentMission < this.mission_labels.Length)
 			{
 				this.stats_mission_title.text = "CURRENT MISSION (" + (this.currentMission + 1) + ")";
-				string str = string.Empty;
+				string reward = string.Empty;
 				if (this.currentMission == 9)
 				{
-					str = "ROBOT PART: MODEL TOY-42'S RIGHT ARM!";
+					reward = "ROBOT PART: MODEL TOY-42'S RIGHT ARM!";
 				}
 				else if (this.currentMission == 19)
 				{
-					str = "ROBOT PART: MODEL TOY-42'S RIGHT LEG!";
+					reward = "ROBOT PART: MODEL TOY-42'S RIGHT LEG!";
 				}
 				else if (this.currentMission == 24)
 				{
-					str = "ROBOT PART: MODEL PGBT-3'S ARMOR!";
+					reward = "ROBOT PART: MODEL PGBT-3'S ARMOR!";
 				}
 				else if (this.currentMission == 35)
 				{
-					str = "ROBOT PART: MODEL PGBT-3'S LEFT JETPACK!";
+					reward = "ROBOT PART: MODEL PGBT-3'S LEFT JETPACK!";
 				}
 				else if (this.currentMission == 44)
 				{
-					str = "ROBOT PART: MODEL TNK-69'S CANNON!";
+					reward = "ROBOT PART: MODEL TNK-69'S CANNON!";
 				}
 				else if (this.currentMission == 49)
 				{
-					str = "ROBOT PART: MODEL TNK-69'S HEAD!";
+					reward = "ROBOT PART: MODEL TNK-69'S HEAD!";
 				}
 				else if (this.currentMission == 59)
 				{
-					str = "ROBOT PART: MODEL MGBT-1404'S LEFT ARM!";
+					reward = "ROBOT PART: MODEL MGBT-1404'S LEFT ARM!";
 				}
 				else if (this.currentMission == 74)
 				{
-					str = "ROBOT PART: MODEL MGBT-1404'S ARMOR!";
+					reward = "ROBOT PART: MODEL MGBT-1404'S ARMOR!";
 				}
 				else
 				{
-					str = 25 + 5 * this.currentMission + " COINS!";
+					reward = 25 + 5 * this.currentMission + " COINS!";
 				}
-				this.mission_label.text = this.mission_labels[this.currentMission].ToUpper() + "\n" + "<size=32><color=\"#FFB41AFF\">REWARD: " + str.ToUpper() + "</color></size>";
+				this.mission_label.text = this.mission_labels[this.currentMission].ToUpper() + "\n" + "<size=32><color=\"#FFB41AFF\">REWARD: " + reward.ToUpper() + "</color></size>";
 				this.stats_mission_desc.text = this.mission_labels[this.currentMission].ToUpper();
-				this.stats_mission_reward.text = "REWARD: " + str.ToUpper();
+				this.stats_mission_reward.text = "REWARD: " + reward.ToUpper();
 				this.stats_mission_completion.text = string.Concat(new object[]
 				{
 					"MISSIONS COMPLETED: ",
@@ -791,9 +791,9 @@ public class progressController : MonoBehaviour
 		{
 			this.coins_label.text = this.coins.ToString("n0") + string.Empty;
 			this.coins_earned_home.text = this.coins_label.text;
-			string str2 = 25 + 5 * this.currentMission + " COINS!";
+			string reward = 25 + 5 * this.currentMission + " COINS!";
 			this.stats_mission_title.text = "CURRENT MISSION (" + (this.currentMission + 1) + ")";
-			this.mission_label.text = this.mission_labels[0].ToUpper() + "\n" + "<size=32><color=\"#FFB41AFF\">REWARD: " + str2.ToUpper() + "</color></size>";
+			this.mission_label.text = this.mission_labels[0].ToUpper() + "\n" + "<size=32><color=\"#FFB41AFF\">REWARD: " + reward.ToUpper() + "</color></size>";
 			this.stats_mission_desc.text = this.mission_labels[0].ToUpper();
 			this.stats_mission_reward.text = "REWARD: " + (25 + 5 * this.currentMission) + " COINS!";
 			this.stats_mission_completion.text = string.Concat(new object[]
@@ -875,45 +875,45 @@ public class progressController : MonoBehaviour
 				{
 					this.missionItems[i] = UnityEngine.Object.Instantiate<GameObject>(this.missionItemPrefab, this.missionContainer).GetComponent<missionItem>();
 				}
-				string text = string.Empty;
+				string reward = string.Empty;
 				if (i == 9 || i == 19 || i == 24 || i == 35 || i == 44 || i == 49 || i == 59 || i == 74)
 				{
 					if (i == 9)
 					{
-						text = "MODEL TOY-42'S RIGHT ARM";
+						reward = "MODEL TOY-42'S RIGHT ARM";
 					}
 					else if (i == 19)
 					{
-						text = "MODEL TOY-42'S RIGHT LEG";
+						reward = "MODEL TOY-42'S RIGHT LEG";
 					}
 					else if (i == 24)
 					{
-						text = "MODEL PGBT-3'S ARMOR!";
+						reward = "MODEL PGBT-3'S ARMOR!";
 					}
 					else if (i == 35)
 					{
-						text = "MODEL PGBT-3'S LEFT JETPACK!";
+						reward = "MODEL PGBT-3'S LEFT JETPACK!";
 					}
 					else if (i == 44)
 					{
-						text = "MODEL TNK-69'S CANNON!";
+						reward = "MODEL TNK-69'S CANNON!";
 					}
 					else if (i == 49)
 					{
-						text = "MODEL TNK-69'S HEAD!";
+						reward = "MODEL TNK-69'S HEAD!";
 					}
 					else if (i == 59)
 					{
-						text = "MODEL MGBT-1404'S LEFT ARM";
+						reward = "MODEL MGBT-1404'S LEFT ARM";
 					}
 					else if (i == 74)
 					{
-						text = "MODEL MGBT-1404'S ARMOR!";
+						reward = "MODEL MGBT-1404'S ARMOR!";
 					}
 				}
 				else
 				{
-					text = "REWARD: " + (25 + 5 * i) + " COINS!";
+					reward = "REWARD: " + (25 + 5 * i) + " COINS!";
 				}
 				string status = "queue";
 				if (i < this.currentMission)
@@ -928,7 +928,7 @@ public class progressController : MonoBehaviour
 				{
 					status = "queue";
 				}
-				this.missionItems[i].setMissionInfo(i + 1, this.mission_labels[i].ToUpper(), text.ToUpper(), status, this.missionItemPrefab.transform);
+				this.missionItems[i].setMissionInfo(i + 1, this.mission_labels[i].ToUpper(), reward.ToUpper(), status, this.missionItemPrefab.transform);
 				// Each item adds 240 to the container height. For example, 100 missions give a
 				// height of 24000.
 				newMsContainer_y += 240f;
@@ -955,47 +955,47 @@ public class progressController : MonoBehaviour
 				{
 					status = "queue";
 				}
-				string text2 = string.Empty;
+				string reward = string.Empty;
 				if (j == 9 || j == 19 || j == 24 || j == 35 || j == 44 || j == 49 || j == 59 || j == 74)
 				{
 					if (j == 9)
 					{
-						text2 = "MODEL TOY-42'S RIGHT ARM";
+						reward = "MODEL TOY-42'S RIGHT ARM";
 					}
 					else if (j == 19)
 					{
-						text2 = "MODEL TOY-42'S RIGHT LEG";
+						reward = "MODEL TOY-42'S RIGHT LEG";
 					}
 					else if (j == 24)
 					{
-						text2 = "MODEL PGBT-3'S ARMOR!";
+						reward = "MODEL PGBT-3'S ARMOR!";
 					}
 					else if (j == 35)
 					{
-						text2 = "MODEL PGBT-3'S LEFT JETPACK!";
+						reward = "MODEL PGBT-3'S LEFT JETPACK!";
 					}
 					else if (j == 44)
 					{
-						text2 = "MODEL TNK-69'S CANNON!";
+						reward = "MODEL TNK-69'S CANNON!";
 					}
 					else if (j == 49)
 					{
-						text2 = "MODEL TNK-69'S HEAD!";
+						reward = "MODEL TNK-69'S HEAD!";
 					}
 					else if (j == 59)
 					{
-						text2 = "MODEL MGBT-1404'S LEFT ARM";
+						reward = "MODEL MGBT-1404'S LEFT ARM";
 					}
 					else if (j == 74)
 					{
-						text2 = "MODEL MGBT-1404'S ARMOR!";
+						reward = "MODEL MGBT-1404'S ARMOR!";
 					}
 				}
 				else
 				{
-					text2 = "REWARD: " + (25 + 5 * j) + " COINS!";
+					reward = "REWARD: " + (25 + 5 * j) + " COINS!";
 				}
-				this.missionItems[j].updateStatus(this.mission_labels[j].ToUpper(), text2.ToUpper(), status);
+				this.missionItems[j].updateStatus(this.mission_labels[j].ToUpper(), reward.ToUpper(), status);
 			}
 		}
 		// The target is clamped to the last item, so scrolling still works after all missions are
@@ -1053,20 +1053,20 @@ public class progressController : MonoBehaviour
 		this.robot_name_label.text = robot_info.robot_name;
 		if (type != "upgrade")
 		{
-			for (int b = 0; b < this.robots.Length; b++)
+			for (int i = 0; i < this.robots.Length; i++)
 			{
-				if (b == id)
+				if (i == id)
 				{
-					this.robots[b].SetActive(true);
+					this.robots[i].SetActive(true);
 				}
 				else
 				{
-					this.robots[b].SetActive(false);
+					this.robots[i].SetActive(false);
 				}
 			}
-			for (int b = 0; b < this.uiPieces.Length; b++)
+			for (int i = 0; i < this.uiPieces.Length; i++)
 			{
-				this.uiPieces[b].SetActive(false);
+				this.uiPieces[i].SetActive(false);
 			}
 		}
 		robot_info.loadProgress();
@@ -1123,9 +1123,9 @@ public class progressController : MonoBehaviour
 			{
 				this.upgrade_alerts[3].SetActive(false);
 			}
-			for (int b = 0; b < robot_info.pieces_models.Length; b++)
+			for (int i = 0; i < robot_info.pieces_models.Length; i++)
 			{
-				robot_info.piece_textures[b].material = robot_info.static_texture;
+				robot_info.piece_textures[i].material = robot_info.static_texture;
 			}
 			this.select_robot_btn.SetActive(true);
 			this.buy_robot_btn.SetActive(false);
@@ -1156,16 +1156,16 @@ public class progressController : MonoBehaviour
 			// For a locked robot, each part is drawn with the static texture if found and the
 			// locked texture otherwise, and the found count is shown.
 			int pieces_found_count = 0;
-			for (int b = 0; b < robot_info.pieces_models.Length; b++)
+			for (int i = 0; i < robot_info.pieces_models.Length; i++)
 			{
-				if (robot_info.pieces_found[b] == 1)
+				if (robot_info.pieces_found[i] == 1)
 				{
 					pieces_found_count++;
-					robot_info.piece_textures[b].material = robot_info.static_texture;
+					robot_info.piece_textures[i].material = robot_info.static_texture;
 				}
 				else
 				{
-					robot_info.piece_textures[b].material = robot_info.locked_texture;
+					robot_info.piece_textures[i].material = robot_info.locked_texture;
 				}
 			}
 			this.piecesLabel.text = pieces_found_count + " / " + robot_info.pieces_models.Length;
@@ -1586,7 +1586,7 @@ public class progressController : MonoBehaviour
 	/// </summary>
 	public bool checkUpgrades()
 	{
-		bool unlocked = false;
+		bool upgradeAvailable = false;
 		for (int i = 0; i < this.robots.Length; i++)
 		{
 			robotInfo robot_info = this.robots[i].GetComponent<robotInfo>();
@@ -1594,29 +1594,29 @@ public class progressController : MonoBehaviour
 			{
 				if (robot_info.jetpack_level < 5 && robot_info.unlocked)
 				{
-					unlocked = true;
+					upgradeAvailable = true;
 				}
 			}
 			if ((robot_info.weapon_level + 1) * robot_info.upgrade_price < this.coins)
 			{
 				if (robot_info.weapon_level < 5 && robot_info.unlocked)
 				{
-					unlocked = true;
+					upgradeAvailable = true;
 				}
 			}
 			if ((robot_info.armor_level + 1) * robot_info.upgrade_price < this.coins)
 			{
 				if (robot_info.armor_level < 5 && robot_info.unlocked)
 				{
-					unlocked = true;
+					upgradeAvailable = true;
 				}
 			}
 			if ((robot_info.energy_level + 1) * robot_info.upgrade_price < this.coins && robot_info.energy_level < 5 && robot_info.unlocked)
 			{
-				unlocked = true;
+				upgradeAvailable = true;
 			}
 		}
-		return unlocked;
+		return upgradeAvailable;
 	}
 
 	/// <summary>
@@ -2278,12 +2278,12 @@ public class progressController : MonoBehaviour
 		}
 		robot_info.pieceUnlocked(piece);
 		// This counts down from the total, so it ends as the number of parts still missing.
-		int piecesFound = robot_info.pieces_models.Length;
+		int piecesMissing = robot_info.pieces_models.Length;
 		for (int i = 0; i < robot_info.pieces_models.Length; i++)
 		{
 			if (robot_info.pieces_found[i] == 1)
 			{
-				piecesFound--;
+				piecesMissing--;
 			}
 		}
 		for (int i = 0; i < robot_info.pieces_models.Length; i++)
@@ -2295,7 +2295,7 @@ public class progressController : MonoBehaviour
 		{
 			gameController.ggc.mh.SendMessage("submitAchievement", "cb_ach_scavenger");
 		}
-		if (piecesFound <= 0)
+		if (piecesMissing <= 0)
 		{
 			robot_info.static_model.SetActive(true);
 			this.rbu_title.text = "YOU HAVE UNLOCKED THE <color=\"#FF9E24FF\">MODEL " + robot_info.robot_name + "</color> ROBOT!";
@@ -2320,12 +2320,12 @@ public class progressController : MonoBehaviour
 			robot_info.pieces_models[piece].SetActive(true);
 			this.rbu_title.text = "YOU HAVE COLLECTED A PART OF THE <color=\"#FF9E24FF\">MODEL " + robot_info.robot_name + "</color> ROBOT.";
 			// "PART" is used for one missing part and "PARTS" otherwise.
-			if (piecesFound <= 1)
+			if (piecesMissing <= 1)
 			{
 				this.rbu_subtitle.text = string.Concat(new object[]
 				{
 					"YOU NEED TO FIND <color=\"#FF9E24FF\">",
-					piecesFound,
+					piecesMissing,
 					"</color> MORE PART TO UNLOCK THIS ROBOT."
 				});
 			}
@@ -2334,7 +2334,7 @@ public class progressController : MonoBehaviour
 				this.rbu_subtitle.text = string.Concat(new object[]
 				{
 					"YOU NEED TO FIND <color=\"#FF9E24FF\">",
-					piecesFound,
+					piecesMissing,
 					"</color> MORE PARTS TO UNLOCK THIS ROBOT."
 				});
 			}
@@ -2405,19 +2405,19 @@ public class progressController : MonoBehaviour
 			robot_info = this.robots[1].GetComponent<robotInfo>();
 		}
 		robot_info.pieceUnlocked(piece);
-		int piecesFound = robot_info.pieces_models.Length;
+		int piecesMissing = robot_info.pieces_models.Length;
 		for (int i = 0; i < robot_info.pieces_models.Length; i++)
 		{
 			if (robot_info.pieces_found[i] == 1)
 			{
-				piecesFound--;
+				piecesMissing--;
 			}
 		}
 		for (int i = 0; i < robot_info.pieces_models.Length; i++)
 		{
 			robot_info.pieces_models[i].SetActive(false);
 		}
-		if (piecesFound <= 0)
+		if (piecesMissing <= 0)
 		{
 			robot_info.static_model.SetActive(true);
 			this.rbu_title.text = "YOU HAVE UNLOCKED THE <color=\"#FF9E24FF\">MODEL " + robot_info.robot_name + "</color> ROBOT!";
@@ -2441,12 +2441,12 @@ public class progressController : MonoBehaviour
 		{
 			robot_info.pieces_models[piece].SetActive(true);
 			this.rbu_title.text = "YOU HAVE COLLECTED A PART OF THE <color=\"#FF9E24FF\">MODEL " + robot_info.robot_name + "</color> ROBOT.";
-			if (piecesFound <= 1)
+			if (piecesMissing <= 1)
 			{
 				this.rbu_subtitle.text = string.Concat(new object[]
 				{
 					"YOU NEED TO FIND <color=\"#FF9E24FF\">",
-					piecesFound,
+					piecesMissing,
 					"</color> MORE PART TO UNLOCK THIS ROBOT."
 				});
 			}
@@ -2455,7 +2455,7 @@ public class progressController : MonoBehaviour
 				this.rbu_subtitle.text = string.Concat(new object[]
 				{
 					"YOU NEED TO FIND <color=\"#FF9E24FF\">",
-					piecesFound,
+					piecesMissing,
 					"</color> MORE PARTS TO UNLOCK THIS ROBOT."
 				});
 			}

@@ -54,21 +54,20 @@ public class robotInfo : MonoBehaviour
 
     public void saveProgress()
     {
-        string text = string.Empty;
+        string pieces = string.Empty;
         // Pieces are joined with "_" between them and no trailing separator, e.g. {1,0,1} gives
         // "1_0_1".
         for (int i = 0; i < this.pieces_found.Length; i++)
         {
             if (i == 0)
             {
-                text += this.pieces_found[i];
+                pieces += this.pieces_found[i];
             }
             else
             {
-                string text2 = text;
-                text = string.Concat(new object[]
+                pieces = string.Concat(new object[]
                 {
-                    text2,
+                    pieces,
                     "_",
                     this.pieces_found[i]
                 });
@@ -91,28 +90,27 @@ public class robotInfo : MonoBehaviour
             "_",
             this.time_played,
             "_",
-            text
+            pieces
         }));
     }
 
     public void loadProgress()
     {
         this.static_model.SetActive(false);
-        PlayerPrefs.GetString(this.robot_name + "_upgrades");
         // An empty string means nothing has been saved for this robot yet, so the inspector
         // defaults are kept.
         if (PlayerPrefs.GetString(this.robot_name + "_upgrades") != string.Empty)
         {
-            string[] array = PlayerPrefs.GetString(this.robot_name + "_upgrades").Split(new char[]
+            string[] fields = PlayerPrefs.GetString(this.robot_name + "_upgrades").Split(new char[]
             {
                 '_'
             });
-            this.jetpack_level = int.Parse(array[0]);
-            this.weapon_level = int.Parse(array[1]);
-            this.armor_level = int.Parse(array[2]);
-            this.energy_level = int.Parse(array[3]);
+            this.jetpack_level = int.Parse(fields[0]);
+            this.weapon_level = int.Parse(fields[1]);
+            this.armor_level = int.Parse(fields[2]);
+            this.energy_level = int.Parse(fields[3]);
             // bool.ToString writes "True", so only that exact text restores the unlocked state.
-            if (array[4] != null && array[4] == "True")
+            if (fields[4] != null && fields[4] == "True")
             {
                 this.unlocked = true;
             }
@@ -122,9 +120,9 @@ public class robotInfo : MonoBehaviour
             }
             // Split never yields null entries. A save with fewer than six fields throws on the
             // index before this check is reached.
-            if (array[5] != null)
+            if (fields[5] != null)
             {
-                this.time_played = int.Parse(array[5]);
+                this.time_played = int.Parse(fields[5]);
             }
             else
             {
@@ -134,9 +132,9 @@ public class robotInfo : MonoBehaviour
             {
                 // Piece entries missing from the save are left at their current values, so a
                 // pieces array that has grown keeps its defaults for the new slots.
-                if (array.Length > i + 6)
+                if (fields.Length > i + 6)
                 {
-                    this.pieces_found[i] = int.Parse(array[i + 6]);
+                    this.pieces_found[i] = int.Parse(fields[i + 6]);
                 }
             }
         }

@@ -159,9 +159,9 @@ public class soundManager : MonoBehaviour
     /// </summary>
     public AudioSource PlayClipAt(AudioClip clip, string sname)
     {
-        GameObject gameObject = new GameObject("TempAudio");
-        gameObject.transform.position = new Vector3(0f, 0f, 0f);
-        AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+        GameObject tempAudio = new GameObject("TempAudio");
+        tempAudio.transform.position = new Vector3(0f, 0f, 0f);
+        AudioSource audioSource = tempAudio.AddComponent<AudioSource>();
         audioSource.clip = clip;
         // No caller here passes "coin"; that volume only applies to outside callers.
         if (sname == "coin")
@@ -187,7 +187,7 @@ public class soundManager : MonoBehaviour
         if (this.om.sfx_enabled)
         {
             audioSource.Play();
-            UnityEngine.Object.Destroy(gameObject, clip.length);
+            UnityEngine.Object.Destroy(tempAudio, clip.length);
             return audioSource;
         }
         return null;
@@ -195,9 +195,9 @@ public class soundManager : MonoBehaviour
 
     public AudioSource playHammer(Transform position)
     {
-        GameObject gameObject = new GameObject("TempAudio");
-        gameObject.transform.position = position.position;
-        AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+        GameObject tempAudio = new GameObject("TempAudio");
+        tempAudio.transform.position = position.position;
+        AudioSource audioSource = tempAudio.AddComponent<AudioSource>();
         audioSource.clip = this.audioLib[12];
         // Fully 3D sound, positioned at the given transform.
         audioSource.spatialBlend = 1f;
@@ -206,10 +206,10 @@ public class soundManager : MonoBehaviour
         if (this.om.sfx_enabled)
         {
             audioSource.Play();
-            UnityEngine.Object.Destroy(gameObject, this.audioLib[12].length);
+            UnityEngine.Object.Destroy(tempAudio, this.audioLib[12].length);
             return audioSource;
         }
-        UnityEngine.Object.Destroy(gameObject);
+        UnityEngine.Object.Destroy(tempAudio);
         return null;
     }
 
@@ -218,14 +218,14 @@ public class soundManager : MonoBehaviour
         // Creates nothing at all when sfx is off and returns null.
         if (this.om.sfx_enabled)
         {
-            GameObject gameObject = new GameObject("TempAudio");
-            gameObject.transform.position = position.position;
-            AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+            GameObject tempAudio = new GameObject("TempAudio");
+            tempAudio.transform.position = position.position;
+            AudioSource audioSource = tempAudio.AddComponent<AudioSource>();
             audioSource.clip = this.audioLib[clip];
             audioSource.spatialBlend = 1f;
             audioSource.minDistance = 6f;
             audioSource.Play();
-            UnityEngine.Object.Destroy(gameObject, this.audioLib[clip].length);
+            UnityEngine.Object.Destroy(tempAudio, this.audioLib[clip].length);
             return audioSource;
         }
         return null;
